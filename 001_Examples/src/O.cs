@@ -1,0 +1,100 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Gaze-dwell key for "お". After one second of gaze it is appended to Manager.Input_list and the
+/// select sound plays; with Manager.Vibe set, it writes "9" via SerialManager.
+/// </summary>
+public class O : MonoBehaviour, UnityEngine.EventSystems.IPointerEnterHandler, UnityEngine.EventSystems.IPointerExitHandler
+{
+    bool on_point_enter;
+    float time;
+    public Slider slider;
+    public AudioClip Select_Se;
+    float out_time;
+    bool time_count;
+    bool inputed_word;
+    bool Delay_flag;
+
+    // Use this for initialization
+    void Start()
+    {
+        on_point_enter = false;
+        time = 0;
+        inputed_word = false;
+        time_count = false;
+        out_time = 0;
+
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        // The slider mirrors dwell time; with a 0 to 1 range it fills as the key fires.
+        slider.value = time;
+        if (Delay_flag == false)
+        {
+            if (on_point_enter == true)
+            {
+                time += Time.deltaTime;
+            }
+            else if (on_point_enter == false)
+            {
+                time = 0;
+            }
+
+            if (time >= 1)
+            {
+                GetComponent<AudioSource>().PlayOneShot(Select_Se);
+                Manager.Input_list.Add("お");
+                if (Manager.Vibe == true)
+                {
+                    SerialManager.Write("9");
+                }
+                // Holds the timer still during Delay, so a fixed gaze types the key about every 2
+                // s, a 1 s pause plus a 1 s dwell.
+                Delay_flag = true;
+                StartCoroutine("Delay");
+                Manager.Input_Words = true;
+                inputed_word = true;
+                time_count = true;
+            }
+        }
+        if (time_count == true)
+        {
+            out_time += Time.deltaTime;
+        }
+    }
+
+    public void OnPointerEnter(UnityEngine.EventSystems.PointerEventData eventData)
+    {
+        on_point_enter = true;
+    }
+
+    public void OnPointerExit(UnityEngine.EventSystems.PointerEventData eventData)
+    {
+        on_point_enter = false;
+        // Cancelling by name needs the coroutine to be started with the string overload, as it is.
+        StopCoroutine("Delay");
+        Delay_flag = false;
+        time_count = false;
+        if (inputed_word == true)
+        {
+            Manager.Out_Time.Add(out_time);
+            inputed_word = false;
+        }
+    }
+
+    IEnumerator Delay()
+    {
+        // Setting on_point_enter true afterwards resumes dwell as if the gaze had stayed; leaving
+        // the key already stopped this coroutine.
+        time = 0;
+        on_point_enter = false;
+        yield return new WaitForSeconds(1.0f);
+        Delay_flag = false;
+        on_point_enter = true;
+    }
+
+}

@@ -251,7 +251,7 @@ public class CreateScoreGraph : MonoBehaviour
             bar.transform.localPosition = new Vector3(createXPos, createYPos, 0);
             createXPos += 14.83f;
 
-            for (int j = 0; j < orderDistribution.Length; j++)
+            for (j = 0; j < orderDistribution.Length; j++)
             {
                 // Any bar whose count equals a ranked count takes that colour; a count of 0 can
                 // match an empty slot and be coloured too, which hardly shows on a bar of zero

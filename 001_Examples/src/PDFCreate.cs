@@ -141,7 +141,7 @@ public class PDFCreate : MonoBehaviour
 
         pdfContentByte.SetFontAndSize(bf, 24);
 
-        iTextSharp.text.BaseColor cb = iTextSharp.text.BaseColor.BLACK;
+        iTextSharp.text.BaseColor cb = iTextSharp.text.BaseColor.Black;
 
 
         pdfContentByte.ShowText(new PdfTextArray("- Result -"));
@@ -308,7 +308,7 @@ public class PDFCreate : MonoBehaviour
 
         pdfContentByte.SetFontAndSize(bf, 24);
 
-        iTextSharp.text.BaseColor cb = iTextSharp.text.BaseColor.BLACK;
+        iTextSharp.text.BaseColor cb = iTextSharp.text.BaseColor.Black;
 
 
         pdfContentByte.ShowText(new PdfTextArray("- Result -"));

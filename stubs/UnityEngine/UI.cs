@@ -16,7 +16,12 @@ namespace UnityEngine.Events
         public void AddListener(Action call) { listeners.Add(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
-        internal override UnityEventBase Copy() => new UnityEvent { listeners = new List<Action>(listeners) };
+        internal override UnityEventBase Copy()
+        {
+            var copy = (UnityEvent)Activator.CreateInstance(GetType());
+            copy.listeners = new List<Action>(listeners);
+            return copy;
+        }
     }
 
     public class UnityEvent<T> : UnityEventBase
@@ -25,7 +30,12 @@ namespace UnityEngine.Events
         public void AddListener(Action<T> call) { listeners.Add(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke(T value) { foreach (var l in listeners.ToArray()) l(value); }
-        internal override UnityEventBase Copy() => new UnityEvent<T> { listeners = new List<Action<T>>(listeners) };
+        internal override UnityEventBase Copy()
+        {
+            var copy = (UnityEvent<T>)Activator.CreateInstance(GetType());
+            copy.listeners = new List<Action<T>>(listeners);
+            return copy;
+        }
     }
 }
 

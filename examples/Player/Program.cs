@@ -1,0 +1,78 @@
+// The engine's part: registers the three scenes, loads build scene 0 and runs the frame loop at a
+// fixed step. The pointer and keys come from an input file that stands in for the mouse and
+// keyboard, one command a line:
+//   move X Y          put the pointer at screen pixel (X, Y), origin bottom left
+//   click [PATH]      click at the pointer, or first move it to the object GameObject.Find(PATH)
+//   key NAME          press a key (KeyCode name) in the next frame
+//   type TEXT         type into the field that has the focus
+//   wait SECONDS      run frames for that long
+// The program ends on Application.Quit or at the end of the file, and prints the engine log.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        public const float STEP = 0.02f;
+
+        public static void Register()
+        {
+            Engine.RegisterScene("TitleScene", Scenes.Title);
+            Engine.RegisterScene("GazeTestScene", Scenes.GazeTest);
+            Engine.RegisterScene("WordPadScene", Scenes.WordPad);
+        }
+
+        public static int Main(string[] args)
+        {
+            if (args.Length != 1)
+            {
+                Console.Error.WriteLine("usage: Player.exe INPUTFILE");
+                return 2;
+            }
+            Register();
+            Engine.LoadScene("TitleScene");
+            foreach (var line in File.ReadAllLines(args[0]))
+            {
+                Run(line);
+                if (Engine.QuitRequested) break;
+            }
+            return 0;
+        }
+
+        /// <summary>Runs one input command.</summary>
+        public static void Run(string line)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, 2);
+            var rest = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0].ToLowerInvariant())
+            {
+                case "move":
+                    var xy = rest.Split(' ');
+                    Input.mousePosition = new Vector3(Number(xy[0]), Number(xy[1]), 0);
+                    Engine.Step(STEP);
+                    break;
+                case "click":
+                    if (rest.Length > 0) Input.mousePosition = GameObject.Find(rest).transform.position;
+                    Input.PressMouseButton(0);
+                    Engine.Step(STEP);
+                    break;
+                case "key":
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
+                    Engine.Step(STEP);
+                    break;
+                case "type":
+                    UnityEngine.UI.InputField.Type(rest);
+                    Engine.Step(STEP);
+                    break;
+                case "wait":
+                    for (float t = 0; t < Number(rest) && !Engine.QuitRequested; t += STEP) Engine.Step(STEP);
+                    break;
+            }
+        }
+
+        static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    }
+}

@@ -94,7 +94,7 @@ namespace Player
             slider.wholeNumbers = true;
             slider.onValueChanged.AddListener(_ => sliderManager.ChangedSldierValue());
             var countText = UI("WordLoopInputField", o, 100, -200, 100, 40, typeof(TMP_InputField)).Get<TMP_InputField>();
-            countText.onValueChanged.AddListener(_ => sliderManager.ChangedTextValue());
+            countText.onEndEdit.AddListener(_ => sliderManager.ChangedTextValue());
             Set(sliderManager, "setSlider", slider);
             Set(sliderManager, "setCountText", countText);
 

@@ -167,11 +167,11 @@ namespace UnityEngine.UI
 
         public static Selectable Focused { get; internal set; }
 
-        /// <summary>The host's keyboard: appends to the focused field.</summary>
+        /// <summary>The host's keyboard: appends to the focused field, then ends the edit (Enter).</summary>
         public static void Type(string typed)
         {
-            if (Focused is InputField f) f.text += typed;
-            else if (Focused is TMPro.TMP_InputField t) t.text += typed;
+            if (Focused is InputField f) { f.text += typed; f.onEndEdit.Invoke(f.text); }
+            else if (Focused is TMPro.TMP_InputField t) { t.text += typed; t.onEndEdit.Invoke(t.text); }
         }
     }
 }
@@ -193,6 +193,7 @@ namespace TMPro
     {
         public class OnChangeEvent : UnityEvent<string> { }
         public OnChangeEvent onValueChanged = new OnChangeEvent();
+        public OnChangeEvent onEndEdit = new OnChangeEvent();
         [SerializeField] string m_Text = "";
 
         public string text

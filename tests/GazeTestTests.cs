@@ -13,8 +13,12 @@ public class GazeTestTests
 {
     static readonly System.Random jitter = new System.Random(7);
 
-    /// <summary>Target i of the 15-target grid as CreateTarget lays it out, as a screen point.</summary>
-    static Vector3 Screen(int i) => Camera.main.WorldToScreenPoint(new Vector3(-6 + (i % 5 * 3), 4 - ((i / 5) * 3), 35f));
+    /// <summary>The next target to look at (they go in the order they were made), as a screen point.</summary>
+    static Vector3 NextTarget()
+    {
+        var target = GameObject.Find("Target(Clone)") ?? GameObject.Find("BigTarget(Clone)");
+        return Camera.main.WorldToScreenPoint(target.transform.position);
+    }
 
     static void Rest(Vector3 p, float seconds)
     {
@@ -31,7 +35,7 @@ public class GazeTestTests
         Assert.True(Game.Until(() => StaticVariableField_For_GazeTest.GameStart, 10));
         for (int i = 0; i < StaticVariableField_For_GazeTest.TOTALOBJECTNUM; i++)
         {
-            var p = Screen(i);
+            var p = NextTarget();
             if (i == leaveEarly)
             {
                 Rest(p, 0.8f);

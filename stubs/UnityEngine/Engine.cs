@@ -85,13 +85,13 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = deltaTime;
             clock += deltaTime;
-            SendPointerEvents();
             foreach (var b in Behaviours().Where(b => !b.started).ToList())
             {
                 if (!b.isActiveAndEnabled || b.destroyed) continue;
                 b.started = true;
                 if (Call(b, "Start") is IEnumerator routine) b.StartCoroutine(routine);
             }
+            SendPointerEvents();
             foreach (var b in Behaviours().ToList()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "FixedUpdate");
             foreach (var b in Behaviours().ToList()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "Update");
             foreach (var c in coroutines.ToList()) if (!c.endOfFrame && c.resumeFrame <= frame && c.waiting()) Advance(c);

@@ -14,9 +14,7 @@ public static class Game
 
     public static void Start(string scene, string playMode = "Gaze", string gaze = "640 360\n")
     {
-        foreach (var p in Process.GetProcesses().Where(p => Safe(() => p.ProcessName) == "MinimalGazeDataStream"
-            || Safe(() => File.ReadAllText("/proc/" + p.Id + "/cmdline")).Contains("MinimalGazeDataStream.exe")))
-            Safe(() => { p.Kill(); return ""; });
+        EndHelpers();
         Engine.Reset();
         UnityEngine.Debug.Lines.Clear();
         lock (UnityEngine.Networking.UnityWebRequest.Sent) UnityEngine.Networking.UnityWebRequest.Sent.Clear();
@@ -45,12 +43,23 @@ public static class Game
         Engine.LoadScene(scene);
     }
 
+    /// <summary>
+    /// The helper that an earlier game started ends with it, and is gone before the next one
+    /// starts: the helper's start-up report fails on a process that ends while it reads the list.
+    /// </summary>
+    public static void EndHelpers()
+    {
+        var old = Process.GetProcesses().Where(p => Safe(() => File.ReadAllText("/proc/" + p.Id + "/cmdline")).Contains("MinimalGazeDataStream.exe")).ToList();
+        foreach (var p in old) Safe(() => { p.Kill(); return ""; });
+        for (int i = 0; i < 100 && old.Any(p => Directory.Exists("/proc/" + p.Id)); i++) System.Threading.Thread.Sleep(50);
+    }
+
     static string Safe(Func<string> f) { try { return f() ?? ""; } catch (Exception) { return ""; } }
 
-    static void Link(string target, string name)
-    {
-        Process.Start("ln", "-sfn \"" + target + "\" '" + name + "'").WaitForExit();
-    }
+    [System.Runtime.InteropServices.DllImport("libc")]
+    static extern int symlink(string target, string name);
+
+    static void Link(string target, string name) { symlink(target, name); }
 
     /// <summary>Input commands, as in the player's input file.</summary>
     public static void Run(params string[] lines)

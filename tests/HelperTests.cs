@@ -27,6 +27,7 @@ public class HelperTests
         // With a dpi the helper gets a display of its own at that DPI.
         public Helper(string gaze, string arguments, int dpi = 0)
         {
+            Game.EndHelpers();
             var file = Path.GetTempFileName();
             File.WriteAllText(file, gaze);
             var exe = Path.Combine(HelperDir, "MinimalGazeDataStream.exe");

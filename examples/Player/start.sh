@@ -17,4 +17,4 @@ ln -sf /usr/share/fonts/truetype/wqy/wqy-zenhei.ttc 'c:\windows\fonts\msgothic.t
 if [ -n "$2" ]; then gaze="$(realpath "$2")"; else gaze="$run/gaze.txt"; printf '640 360\n' > "$gaze"; fi
 export MONO_PATH="$helper" EYEX_GAZE_FILE="$gaze"
 export UNITY_DATA_PATH="${UNITY_DATA_PATH:-$run}" SAVEGAME_PATH="${SAVEGAME_PATH:-$run/SaveGame}"
-exec xvfb-run -a -s "-dpi 120" mono "$root/examples/Player/bin/Debug/net48/Player.exe" "$input"
+exec xvfb-run -a -s "-dpi 120 -noreset" mono "$root/examples/Player/bin/Debug/net48/Player.exe" "$input"

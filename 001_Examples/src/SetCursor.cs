@@ -36,6 +36,7 @@ public class SetCursor : MonoBehaviour
                 if(cursorImage.height>resizeScale)
                 {
                     TextureScale.Bilinear(cursorImage,resizeScale,resizeScale);
+                    CursorImage = cursorImage;
                 }
                 else if(cursorImage.height<resizeScale)
                 {
@@ -63,6 +64,7 @@ public class SetCursor : MonoBehaviour
                     tex.Apply();
 
                     TextureScale.Bilinear(tex,resizeScale,resizeScale);
+                    CursorImage = tex;
                     Debug.Log("CursorImageCreate");
                 }
             }

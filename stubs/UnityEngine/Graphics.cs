@@ -213,12 +213,23 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Plays from its creation (or Play) for its duration, or until Stop when it loops.</summary>
     public class ParticleSystem : Component
     {
-        [NonSerialized] bool playing = true;
-        public bool isPlaying => playing;
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
-        public bool IsAlive() => playing;
+        public float duration = 1f;
+        public bool loop;
+        [NonSerialized] double stopAt = double.NaN;
+
+        public bool isPlaying
+        {
+            get
+            {
+                if (double.IsNaN(stopAt)) Play();
+                return Engine.clock < stopAt;
+            }
+        }
+
+        public void Play() { stopAt = loop ? double.MaxValue : Engine.clock + duration; }
+        public void Stop() { stopAt = -1; }
     }
 }

@@ -1,0 +1,45 @@
+using UnityEngine;
+using Xunit;
+
+public class SceneHelperTests
+{
+    [Fact]
+    public void CursorImageIsScaledToATwentiethOfTheScreenWidth()
+    {
+        foreach (var size in new[] { 128, 32 })
+        {
+            Game.Start("TitleScene");
+            var setCursor = Game.Find<SetCursor>("ScriptObject");
+            Engine.SetField(setCursor, "cursorImage", new Texture2D(size, size));
+            Game.Wait(0.05f);
+            Assert.Equal((64, 64), (Cursor.texture.width, Cursor.texture.height));
+            Assert.Equal(new Vector2(32, 32), Cursor.hotspot);
+        }
+    }
+
+    [Fact]
+    public void OneCopyIsKeptAcrossSceneLoadsAndTheResetFlagRefillsTheVibrationSlots()
+    {
+        Game.Start("TitleScene");
+        Engine.RegisterScene("HelperScene", () =>
+        {
+            var creator = new GameObject("Creator", typeof(CreateDontDestroyObject));
+            Engine.SetField(creator.GetComponent<CreateDontDestroyObject>(), "dontDestroyObject",
+                Engine.MakePrefab(new GameObject("DontDestroyObject", typeof(DontDestroy_object))));
+        });
+        for (int load = 0; load < 3; load++)
+        {
+            Engine.LoadScene(load == 1 ? "TitleScene" : "HelperScene");
+            Game.Wait(0.05f);
+        }
+        GameObject.Find("DontDestroyObject(Clone)").name = "the kept copy";
+        Assert.Null(GameObject.Find("DontDestroyObject(Clone)"));
+
+        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, DontDestroy_object.Use_VibeMan);
+        DontDestroy_object.Game_Counter = 2;
+        DontDestroy_object.Reset_Use_VIbeMan = true;
+        Game.Wait(0.02f);
+        Assert.Equal(12, DontDestroy_object.Use_VibeMan.Count);
+        Assert.Equal((6, false), (DontDestroy_object.Game_Counter, DontDestroy_object.Reset_Use_VIbeMan));
+    }
+}

@@ -125,4 +125,32 @@ public class GazeRulesTests
         Game.Run("key H", "wait 0.05");
         Assert.Equal("TitleScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void RadarChartsDrawTheirIndicatorsClockwiseFromTheTopAndMenuButtonsAct()
+    {
+        StartScene();
+        var graph = Game.Find<CreateGraph>("ScriptObject");
+        graph.MakeParamGraph(new[] { 10f, 5, 0, 10, 5 });
+        var radar = Game.Find<LineRenderer>("ParamCanvas/RadarChart");
+        var centre = radar.transform.position;
+        Assert.Equal(6, radar.positionCount);
+        Assert.Equal(centre + new Vector3(0, 2), radar.GetPosition(0));
+        Assert.Equal(radar.GetPosition(0), radar.GetPosition(5));
+        Assert.Equal(centre, radar.GetPosition(2));
+        Assert.True(radar.GetPosition(1).x > centre.x);
+        Assert.True(StaticVariableField_For_GazeTest.CreatedParam);
+        graph.MakeParamGraph_Following(new[] { 0.5f, 1f });
+        var following = Game.Find<LineRenderer>("RadarChartCanvas_Following/RadarChart_Following");
+        Assert.Equal(following.transform.position + new Vector3(0, 1), following.GetPosition(0));
+        Assert.True(StaticVariableField_For_GazeTest.CreatedParam_Following);
+
+        Game.Run("click Canvas/RestartBtn", "wait 0.05");
+        Assert.Equal("GazeTestScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Game.Run("click Canvas/BackBtn", "wait 0.05");
+        Assert.Equal("TitleScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Engine.LoadScene("GazeTestScene");
+        Game.Run("click Canvas/ForceQuitBtn");
+        Assert.True(Engine.QuitRequested);
+    }
 }

@@ -33,6 +33,7 @@ public class FollowingTests
     public void FollowingTestScoresAPointerThatChasesEachTarget()
     {
         Game.Start("TitleScene");
+        StaticVariableField_For_GazeTest.CreatedParam_Following = true;   // as an earlier following run leaves it
         Chase(0, 0);
         var calc = Game.Find<Calculation>("ScriptObject");
         var angles = (List<int>)typeof(Calculation).GetField("createRot_arr", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(calc);

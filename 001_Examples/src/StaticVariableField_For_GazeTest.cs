@@ -238,6 +238,7 @@ public class StaticVariableField_For_GazeTest : MonoBehaviour
         TotalScore_Following = 0;
 
         CreatedParam = false;
+        CreatedParam_Following = false;
         FirstObjectDestroyed = false;
         Cheating_bool = false;
 

@@ -48,7 +48,7 @@ namespace Player
 
         public static Button Button(string name, Transform parent, float x, float y, Action onClick)
         {
-            var button = UI(name, parent, x, y, 160, 40, typeof(Image), typeof(Button)).Get<Button>();
+            var button = UI(name, parent, x, y, 160, 40, typeof(Image), typeof(Button), typeof(Animator), typeof(ButtonAnimation)).Get<Button>();
             button.onClick.AddListener(() => onClick());
             UI("Text", button.transform, 0, 0, 160, 40, typeof(TextMeshProUGUI)).Get<TMP_Text>().text = name;
             return button;

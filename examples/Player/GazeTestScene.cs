@@ -25,8 +25,8 @@ namespace Player
             if (gazeParts)
             {
                 Image("GazeImage", canvas.transform).enabled = false;
-                Image("TargetMarker", canvas.transform);
-                Image("TargetMarker_2", canvas.transform);
+                Add<TurnTargetMarker>(Image("TargetMarker", canvas.transform).gameObject);
+                Add<TurnTargetMarker>(Image("TargetMarker_2", canvas.transform).gameObject);
                 var onThis = Add<OnThisObject>(target);
                 Set(onThis, "DisappearEffectObject", Prefab(Obj("DisappearEffect", null, typeof(ParticleSystem), typeof(ParticleAutoDestroy))));
                 // The "Destroy" clip's events

@@ -50,6 +50,9 @@ namespace Player
             Set(manager, "testResultText", TMP("TestResultText", testResult.transform));
             Set(manager, "testResultTimeText", TMP("TestResultTimeText", testResult.transform, 0, -100));
             Set(manager, "errorCanvas", error);
+            var back = Add<BackToTitleBtn>(Obj("BackToTitle"));
+            Set(back, "selectSE", GameObject.Find("SoundObjects/SelectSEObject").GetComponent<AudioSource>());
+            Button("BackToTitleBtn", result.transform, 0, -300, back.Clicked);
 
             var countDown = Add<CountDownScript>(Obj("CountDown"));
             var startText = UI("StartText", pad.transform, 0, 0, 200, 100, typeof(Text));

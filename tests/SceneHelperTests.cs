@@ -26,14 +26,19 @@ public class SceneHelperTests
             var creator = new GameObject("Creator", typeof(CreateDontDestroyObject));
             Engine.SetField(creator.GetComponent<CreateDontDestroyObject>(), "dontDestroyObject",
                 Engine.MakePrefab(new GameObject("DontDestroyObject", typeof(DontDestroy_object))));
+            new GameObject("Checker", typeof(DontDestroy_Checker)).GetComponent<DontDestroy_Checker>().Name_Holder =
+                Engine.MakePrefab(new GameObject("Name_Holder", typeof(DontDestroy_object)));
         });
         for (int load = 0; load < 3; load++)
         {
             Engine.LoadScene(load == 1 ? "TitleScene" : "HelperScene");
             Game.Wait(0.05f);
         }
-        GameObject.Find("DontDestroyObject(Clone)").name = "the kept copy";
-        Assert.Null(GameObject.Find("DontDestroyObject(Clone)"));
+        foreach (var name in new[] { "DontDestroyObject(Clone)", "Name_Holder(Clone)" })
+        {
+            GameObject.Find(name).name = "the kept copy";
+            Assert.Null(GameObject.Find(name));
+        }
 
         Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, DontDestroy_object.Use_VibeMan);
         DontDestroy_object.Game_Counter = 2;

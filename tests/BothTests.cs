@@ -9,14 +9,14 @@ using Xunit;
 public class BothTests
 {
     /// <summary>
-    /// Frames at the helper's pace (its "10" lines come at 60 Hz), so that the eyes count as seen
+    /// Frames slower than the helper's pace (its "10" lines come at 60 Hz), so that the eyes count as seen
     /// whenever they are.
     /// </summary>
     static void Paced(float seconds)
     {
         for (float t = 0; t < seconds; t += Player.Program.STEP)
         {
-            Thread.Sleep(17);
+            Thread.Sleep(34);
             Engine.Step(Player.Program.STEP);
         }
     }

@@ -90,7 +90,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed);
-        public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
 
         public T GetComponentInChildren<T>()
         {
@@ -170,12 +169,6 @@ namespace UnityEngine
             foreach (var c in Engine.coroutines.Where(c => c.owner == this && c.methodName == methodName)) c.done = true;
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (var c in Engine.coroutines.Where(c => c.owner == this)) c.done = true;
-        }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -188,10 +181,7 @@ namespace UnityEngine
 
     public class WaitForEndOfFrame : YieldInstruction { }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone => true;
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     /// <summary>Keeps the position, rotation (as angles) and scale; parents add their position and scale.</summary>
     public class Transform : Component, IEnumerable
@@ -236,10 +226,6 @@ namespace UnityEngine
         }
 
         public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.eulerAngles; }
-        public Quaternion localRotation { get => Quaternion.Euler(localEulerAngles); set => localEulerAngles = value.eulerAngles; }
-
-        public void Rotate(float x, float y, float z) { localEulerAngles += new Vector3(x, y, z); }
-        public void Rotate(Vector3 angles) { localEulerAngles += angles; }
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
         public int childCount => children.Count;
@@ -258,8 +244,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() => parentTransform?.children.IndexOf(this) ?? 0;
-
         public void SetSiblingIndex(int index)
         {
             if (parentTransform == null) return;
@@ -276,7 +260,5 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
 }

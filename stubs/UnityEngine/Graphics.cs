@@ -112,19 +112,16 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-            => new Sprite { texture = texture, rect = rect, name = texture?.name };
+            => new Sprite { texture = texture, name = texture?.name };
     }
 
     public class Material : Object
     {
         public Texture mainTexture;
-        public Color color = Color.white;
 
         public Material() { }
-        public Material(Material source) { mainTexture = source.mainTexture; color = source.color; name = source.name; }
+        public Material(Material source) { mainTexture = source.mainTexture; name = source.name; }
     }
 
     public class Renderer : Component
@@ -139,7 +136,6 @@ namespace UnityEngine
     {
         Vector3[] points = new Vector3[0];
         public float startWidth = 1, endWidth = 1;
-        public Color startColor = Color.white, endColor = Color.white;
 
         public int positionCount
         {
@@ -171,11 +167,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
-        public bool playOnAwake;
         [NonSerialized] double playUntil = -1;
 
-        public bool isPlaying => loop ? playUntil >= 0 : Engine.clock < playUntil;
+        public bool isPlaying => Engine.clock < playUntil;
 
         public void Play() { playUntil = Engine.clock + (clip?.length ?? 0); }
         public void Stop() { playUntil = -1; }
@@ -196,11 +190,8 @@ namespace UnityEngine
 
         public void AddClipEvents(string parameter, params string[] messages) { clipEvents[parameter] = messages; }
 
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetBool(string name, bool value) { parameters[name] = value; if (value) Fire(name); }
         public void SetTrigger(string name) { parameters[name] = true; Fire(name); }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
 
         void Fire(string name)
         {
@@ -213,11 +204,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Plays from its creation (or Play) for its duration, or until Stop when it loops.</summary>
+    /// <summary>Plays from its creation (or Play) for its duration, or until Stop.</summary>
     public class ParticleSystem : Component
     {
         public float duration = 1f;
-        public bool loop;
         [NonSerialized] double stopAt = double.NaN;
 
         public bool isPlaying
@@ -229,7 +219,7 @@ namespace UnityEngine
             }
         }
 
-        public void Play() { stopAt = loop ? double.MaxValue : Engine.clock + duration; }
+        public void Play() { stopAt = Engine.clock + duration; }
         public void Stop() { stopAt = -1; }
     }
 }

@@ -72,7 +72,6 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(message?.ToString() ?? "Null"); }
-        public static void LogWarning(object message) { Write(message?.ToString()); }
         public static void LogError(object message) { Write(message?.ToString()); }
         public static void LogException(Exception e) { Write(e.ToString()); }
     }

@@ -14,7 +14,6 @@ namespace UnityEngine.Events
     {
         List<Action> listeners = new List<Action>();
         public void AddListener(Action call) { listeners.Add(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
         internal override UnityEventBase Copy()
         {
@@ -28,7 +27,6 @@ namespace UnityEngine.Events
     {
         List<Action<T>> listeners = new List<Action<T>>();
         public void AddListener(Action<T> call) { listeners.Add(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke(T value) { foreach (var l in listeners.ToArray()) l(value); }
         internal override UnityEventBase Copy()
         {
@@ -46,7 +44,6 @@ namespace UnityEngine
         public RenderMode renderMode;
         public Camera worldCamera;
         public float planeDistance = 100f;
-        public int sortingOrder;
     }
 }
 
@@ -77,25 +74,16 @@ namespace UnityEngine.UI
     public class Graphic : UnityEngine.EventSystems.UIBehaviour
     {
         public Color color = Color.white;
-        public Material material;
     }
 
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
-        public Texture mainTexture => sprite?.texture;
-    }
-
-    public class RawImage : Graphic
-    {
-        public Texture texture;
     }
 
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     /// <summary>A control that the pointer's click presses.</summary>
@@ -210,7 +198,7 @@ namespace TMPro
 namespace UnityEngine.Networking
 {
     /// <summary>The result servers are not rebuilt: a request keeps its url and fields, and Send ends with an error.</summary>
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         public static readonly List<UnityWebRequest> Sent = new List<UnityWebRequest>();
 
@@ -227,8 +215,7 @@ namespace UnityEngine.Networking
             return new AsyncOperation();
         }
 
-        public AsyncOperation SendWebRequest() => Send();
-        public void Dispose() { }
+
     }
 }
 
@@ -238,7 +225,6 @@ namespace UnityEngine
     {
         internal readonly Dictionary<string, string> fields = new Dictionary<string, string>();
         public void AddField(string name, string value) { fields[name] = value; }
-        public void AddField(string name, int value) { fields[name] = value.ToString(); }
     }
 }
 

@@ -34,7 +34,6 @@ namespace UnityEngine
 
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object o) { if (Alive(o)) Engine.destroyQueue.Add(o); }
-        public static void Destroy(Object o, float t) { Destroy(o); }
 
         public static void DontDestroyOnLoad(Object o)
         {
@@ -131,7 +130,6 @@ namespace UnityEngine
         public string tag => owner.tag;
         public T GetComponent<T>() => owner.GetComponent<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-        public void SendMessage(string method) { owner.SendMessage(method); }
     }
 
     public class Behaviour : Component

@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time => (float)Engine.clock;
     }
 
     public enum KeyCode
@@ -23,22 +22,21 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly HashSet<int> buttonsDown = new HashSet<int>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetKeyDown(string name)
             => Enum.TryParse(name, true, out KeyCode key) ? keysDown.Contains(key) : false;
         public static bool GetMouseButtonDown(int button) => buttonsDown.Contains(button);
-        public static float GetAxis(string axis) => axes.TryGetValue(axis, out var v) ? v : 0;
+        /// <summary>No joystick or arrow-key axes are fed: 0.</summary>
+        public static float GetAxis(string axis) => 0;
 
         // The host's side: what happens in the next frame.
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
         public static void PressMouseButton(int button) { buttonsDown.Add(button); }
-        public static void SetAxis(string axis, float value) { axes[axis] = value; }
 
         internal static void EndFrame() { keysDown.Clear(); buttonsDown.Clear(); }
-        internal static void Clear() { EndFrame(); axes.Clear(); mousePosition = Vector3.zero; }
+        internal static void Clear() { EndFrame(); mousePosition = Vector3.zero; }
     }
 
     /// <summary>Settings: UNITY_SCREEN_WIDTH and UNITY_SCREEN_HEIGHT (default 1280x720).</summary>

@@ -52,6 +52,15 @@ public static class Game
         var old = Process.GetProcesses().Where(p => Safe(() => File.ReadAllText("/proc/" + p.Id + "/cmdline")).Contains("MinimalGazeDataStream.exe")).ToList();
         foreach (var p in old) Safe(() => { p.Kill(); return ""; });
         for (int i = 0; i < 100 && old.Any(p => Directory.Exists("/proc/" + p.Id)); i++) System.Threading.Thread.Sleep(50);
+        // Processes an earlier test left ending (a display server and its helpers) end first too.
+        var ids = Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(n => n.All(char.IsDigit)).ToList();
+        for (int i = 0; i < 20; i++)
+        {
+            System.Threading.Thread.Sleep(250);
+            var now = Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(n => n.All(char.IsDigit)).ToList();
+            if (now.SequenceEqual(ids)) break;
+            ids = now;
+        }
     }
 
     static string Safe(Func<string> f) { try { return f() ?? ""; } catch (Exception) { return ""; } }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -78,7 +79,12 @@ public class WordPadTests
     {
         Game.Start("WordPadScene");
         Manager.Vibe = true;
-        Environment("SERIAL_PORT", Path.Combine(Game.Folder, "vibration-device"));
+        // The vibration device: a pseudo-terminal named by the setting, whose other end socat keeps in a file.
+        var device = Path.Combine(Game.Folder, "vibration-device");
+        var received = Path.Combine(Game.Folder, "received");
+        var socat = System.Diagnostics.Process.Start("socat", "-u pty,raw,echo=0,link=" + device + " create:" + received);
+        Assert.True(SpinWait.SpinUntil(() => File.Exists(device) && File.Exists(received), 5000));
+        Environment("SERIAL_PORT", device);
         var key = new GameObject("KA", typeof(RectTransform), typeof(AudioSource), typeof(KA));
         ((RectTransform)key.transform).sizeDelta = new Vector2(80, 80);
         key.transform.position = new Vector3(100, 100, 0);
@@ -93,9 +99,10 @@ public class WordPadTests
         Assert.Equal(new[] { "か", "か" }, Manager.Input_list);
         Game.Run("move 5 5");
         Assert.InRange(Manager.Out_Time.Single(), 2.1f, 2.3f);
-        // Each pick went to the vibration device (a serial port, named by the setting).
-        Assert.Equal(2, UnityEngine.Debug.Lines.Count(l => l.StartsWith("Serial : ")));
+        // Each pick sent "9" to the vibration device.
+        Assert.True(SpinWait.SpinUntil(() => File.ReadAllText(received) == "99", 5000), File.ReadAllText(received));
         Manager.Vibe = false;
+        socat.Kill();
     }
 
     static void Environment(string name, string value) { System.Environment.SetEnvironmentVariable(name, value); }

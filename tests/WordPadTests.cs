@@ -68,6 +68,10 @@ public class WordPadTests
         Assert.Equal(answer, texts.Where((t, k) => k % 2 == 0).Take(10));
         Assert.Equal((times[1] - times[0]).ToString("N2"), texts[3]);
         Assert.StartsWith("クリア時間 : ", Game.Find<TMP_Text>("ResultCanvas/ClearTimeText").text);
+        // The music fades over to the results track.
+        Game.Wait(1.5f);
+        var bgm = GameObject.Find("BGMObject");
+        Assert.Same(Field<AudioClip>(bgm.GetComponent<BGMController>(), "resultBGM"), bgm.GetComponent<AudioSource>().clip);
         Game.Run("key R", "wait 0.1");
         Assert.NotSame(manager, Game.Find<Manager>("ScriptObject"));
         Game.Run("key T", "wait 0.1");

@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -14,7 +12,6 @@ public static class Game
 
     public static void Start(string scene, string playMode = "Gaze", string gaze = "640 360\n")
     {
-        EndHelpers();
         Engine.Reset();
         UnityEngine.Debug.Lines.Clear();
         lock (UnityEngine.Networking.UnityWebRequest.Sent) UnityEngine.Networking.UnityWebRequest.Sent.Clear();
@@ -42,28 +39,6 @@ public static class Game
         Player.Program.Register();
         Engine.LoadScene(scene);
     }
-
-    /// <summary>
-    /// The helper that an earlier game started ends with it, and is gone before the next one
-    /// starts: the helper's start-up report fails on a process that ends while it reads the list.
-    /// </summary>
-    public static void EndHelpers()
-    {
-        var old = Process.GetProcesses().Where(p => Safe(() => File.ReadAllText("/proc/" + p.Id + "/cmdline")).Contains("MinimalGazeDataStream.exe")).ToList();
-        foreach (var p in old) Safe(() => { p.Kill(); return ""; });
-        for (int i = 0; i < 100 && old.Any(p => Directory.Exists("/proc/" + p.Id)); i++) System.Threading.Thread.Sleep(50);
-        // Processes an earlier test left ending (a display server and its helpers) end first too.
-        var ids = Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(n => n.All(char.IsDigit)).ToList();
-        for (int i = 0; i < 20; i++)
-        {
-            System.Threading.Thread.Sleep(250);
-            var now = Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(n => n.All(char.IsDigit)).ToList();
-            if (now.SequenceEqual(ids)) break;
-            ids = now;
-        }
-    }
-
-    static string Safe(Func<string> f) { try { return f() ?? ""; } catch (Exception) { return ""; } }
 
     [System.Runtime.InteropServices.DllImport("libc")]
     static extern int symlink(string target, string name);

@@ -72,8 +72,14 @@ public class GazeMouseTests
         Assert.True(Game.Find<Canvas>("ConsentFormCanvas").enabled);
         Game.Run("key X", "wait 0.1");
         Assert.NotNull(GameObject.Find("CautionCanvas"));
+        var helper = ((Process)typeof(Exe_Awake).GetField("cmdprocess", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(GameObject.Find("GazeMouse(Clone)").GetComponent<Exe_Awake>())).Id;
         Game.Run("click ConsentFormCanvas/NonAgreeBtn", "wait 0.05");
         Assert.Equal("TitleScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.False(StaticVariableField_For_GazeTest.Agree_bool);
+
+        // The game's end tears the scene down, and the kept gaze mouse closes its helper.
+        Engine.TearDown();
+        Assert.True(SpinWait.SpinUntil(() => !System.IO.Directory.Exists("/proc/" + helper), 5000));
     }
 }

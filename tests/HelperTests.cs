@@ -27,7 +27,6 @@ public class HelperTests
         // With a dpi the helper gets a display of its own at that DPI.
         public Helper(string gaze, string arguments, int dpi = 0)
         {
-            Game.EndHelpers();
             var file = Path.GetTempFileName();
             File.WriteAllText(file, gaze);
             var exe = Path.Combine(HelperDir, "MinimalGazeDataStream.exe");
@@ -71,7 +70,8 @@ public class HelperTests
             helper.WaitFor("StartUp");
             Settle(helper);
             Assert.Equal(new Point(300, 403), Cursor.Position);
-            helper.Send("exit");
+            // The end of its input ends the helper.
+            helper.Process.StandardInput.Close();
             Assert.True(helper.Process.WaitForExit(10000));
         }
     }
@@ -98,14 +98,22 @@ public class HelperTests
     [Fact]
     public void StartUpPrintsTheWelcomeAndTheDisplayDpi()
     {
-        using (var helper = new Helper("1 1\n", "", 144))
+        // Short-lived processes end around it while the start-up report lists them.
+        var churn = Process.Start("sh", "-c \"while :; do sleep 0.01; done\"");
+        try
         {
-            helper.WaitFor("Welcome to EyeMoT.");
-            Assert.Equal("Dpi_x = 144", helper.Lines.Take());
-            helper.WaitFor("30");
-            helper.WaitFor("StartUp");
-            helper.Send("exit");
-            Assert.True(helper.Process.WaitForExit(10000));
+            for (int i = 0; i < 3; i++)
+                using (var helper = new Helper("1 1\n", "", 144))
+                {
+                    helper.WaitFor("Welcome to EyeMoT.");
+                    Assert.Equal("Dpi_x = 144", helper.Lines.Take());
+                    helper.WaitFor("30");
+                    helper.WaitFor("StartUp");
+                    helper.WaitFor("10");
+                    helper.Send("exit");
+                    Assert.True(helper.Process.WaitForExit(10000));
+                }
         }
+        finally { churn.Kill(); }
     }
 }

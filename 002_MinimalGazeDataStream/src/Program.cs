@@ -75,12 +75,19 @@ namespace MinimalGazeDataStream
             Console.WriteLine("StartUp");
             foreach (System.Diagnostics.Process p in System.Diagnostics.Process.GetProcesses())
             {
-                // Only processes with a visible main window have a non-empty title.
-                if( p.MainWindowTitle.Length != 0)
+                try
                 {
-                    Console.WriteLine("プロセス名:" + p.ProcessName);
-                    Console.WriteLine("タイトル名:"+ p.MainWindowTitle);
+                    // Only processes with a visible main window have a non-empty title.
+                    if( p.MainWindowTitle.Length != 0)
+                    {
+                        Console.WriteLine("プロセス名:" + p.ProcessName);
+                        Console.WriteLine("タイトル名:"+ p.MainWindowTitle);
                 
+                    }
+                }
+                // A process that ends while it is read is passed over.
+                catch (InvalidOperationException)
+                {
                 }
             
             }
@@ -151,7 +158,8 @@ namespace MinimalGazeDataStream
                             mouse_enable = false;
                             Console.WriteLine("1");
                         }
-                        else if (str == "exit")
+                        // The end of the input (null) ends the helper as exit does.
+                        else if (str == "exit" || str == null)
                         {
                             break;
                         }

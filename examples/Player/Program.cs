@@ -6,7 +6,8 @@
 //   key NAME          press a key (KeyCode name) in the next frame
 //   type TEXT         type into the field that has the focus
 //   wait SECONDS      run frames for that long
-// The program ends on Application.Quit or at the end of the file, and prints the engine log.
+// The program ends on Application.Quit or at the end of the file, where the scene is torn down as
+// the engine does on quit, and prints the engine log.
 using System;
 using System.Globalization;
 using System.IO;
@@ -39,6 +40,7 @@ namespace Player
                 Run(line);
                 if (Engine.QuitRequested) break;
             }
+            Engine.TearDown();
             return 0;
         }
 

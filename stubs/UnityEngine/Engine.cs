@@ -53,9 +53,16 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Forgets every object and scene: a fresh engine for the next run.</summary>
+        /// <summary>Destroys every object, as the engine does on quit, so each live behaviour's OnDestroy runs.</summary>
+        public static void TearDown()
+        {
+            foreach (var go in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(go);
+        }
+
+        /// <summary>Tears the scene down and forgets every object and scene: a fresh engine for the next run.</summary>
         public static void Reset()
         {
+            TearDown();
             objects.Clear(); destroyQueue.Clear(); coroutines.Clear(); endOfFrame.Clear(); scenes.Clear();
             pointerInside.Clear(); awoken.Clear(); pendingScene = null; activeScene = default(Scene);
             clock = 0; frame = 0; QuitRequested = false; Input.Clear(); SceneManager.ClearHandlers();

@@ -158,7 +158,13 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string name) { Engine.pendingScene = name; }
         public static Scene GetActiveScene() => Engine.activeScene;
 
-        internal static void RaiseLoaded(Scene scene) { sceneLoaded?.Invoke(scene, LoadSceneMode.Single); }
+        /// <summary>A handler's exception is logged and the loop goes on.</summary>
+        internal static void RaiseLoaded(Scene scene)
+        {
+            try { sceneLoaded?.Invoke(scene, LoadSceneMode.Single); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
+
         internal static void ClearHandlers() { sceneLoaded = null; }
     }
 }

@@ -1,26 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
 
 public class BothTests
 {
-    /// <summary>
-    /// Frames slower than the helper's pace (its "10" lines come at 60 Hz), so that the eyes count as seen
-    /// whenever they are.
-    /// </summary>
-    static void Paced(float seconds)
-    {
-        for (float t = 0; t < seconds; t += Player.Program.STEP)
-        {
-            Thread.Sleep(34);
-            Engine.Step(Player.Program.STEP);
-        }
-    }
-
     static void Round(int targets)
     {
         Game.Run("key X");
@@ -31,7 +17,7 @@ public class BothTests
             var target = GameObject.Find("Target(Clone)") ?? GameObject.Find("BigTarget(Clone)");
             Input.mousePosition = Camera.main.WorldToScreenPoint(target.transform.position);
             Game.Wait(1.1f);
-            Paced(0.3f);
+            Game.Paced("wait 0.3");
             Game.Run("move 5 5");
         }
     }
@@ -67,9 +53,9 @@ public class BothTests
             foreach (var kana in answer.ToList())
             {
                 Input.mousePosition = GameObject.Find("Canvas").transform.Cast<Transform>().First(t => t.GetComponent<WordPanelController>()?.thisWord == kana).position;
-                Paced(0.04f);
+                Game.Paced("wait 0.04");
                 Input.PressMouseButton(0);
-                Paced(0.06f);
+                Game.Paced("wait 0.06");
             }
         }
         else Game.Wait(181);

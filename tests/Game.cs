@@ -51,6 +51,14 @@ public static class Game
         foreach (var line in lines) Player.Program.Run(line);
     }
 
+    /// <summary>Input commands through the player's paced loop: frames in real time, as the helper runs.</summary>
+    public static void Paced(params string[] lines)
+    {
+        Player.Program.Paced = true;
+        try { Run(lines); }
+        finally { Player.Program.Paced = false; }
+    }
+
     public static void Wait(float seconds) { Run("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
     /// <summary>Frames until the condition holds, at most the given seconds of game time.</summary>

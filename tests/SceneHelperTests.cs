@@ -4,6 +4,24 @@ using Xunit;
 public class SceneHelperTests
 {
     [Fact]
+    public void TargetsMadeInAStartAreStartedBeforeTheirFirstUpdate()
+    {
+        Game.Start("GazeTestScene");
+        Game.Wait(0.1f);
+        Assert.NotNull(GameObject.Find("Target(Clone)"));
+        Assert.DoesNotContain(UnityEngine.Debug.Lines, l => l.Contains("Exception"));
+    }
+
+    [Fact]
+    public void ArrowKeysMoveTheExampleObject()
+    {
+        Game.Start("TitleScene");
+        var mover = new GameObject("Mover", typeof(BayatGames.SaveGameFree.Examples.ExampleMoveObject));
+        Game.Run("wait 0.02", "key RightArrow", "key RightArrow", "key DownArrow");
+        Assert.Equal(new Vector3(2, -1, 0), mover.transform.position);
+    }
+
+    [Fact]
     public void CursorImageIsScaledToATwentiethOfTheScreenWidth()
     {
         foreach (var size in new[] { 128, 32 })

@@ -34,6 +34,9 @@ public class TitleTests
         Assert.Equal("20", StaticVariableField_For_GazeTest.PlayerAge);
         Assert.True(Game.Find<Toggle>("Canvas/DisabilitiesToggle").isOn);
         Assert.True(Game.Find<Button>("Canvas/BothGazeAndFollowingTestBtn").enabled);
+        // A click selects the restored name, so a new one replaces it.
+        Game.Run("click Canvas/NameInputField", "type Jiro");
+        Assert.Equal("Jiro", StaticVariableField_For_GazeTest.PlayerName);
 
         Game.Run("click Canvas/GazeFollowingTestBtn", "wait 0.1");
         Assert.Equal(("Following", "GazeTestScene"), (StaticVariableField_For_GazeTest.PlayMode, Scene));
@@ -116,7 +119,7 @@ public class TitleTests
         Assert.Equal(("5", 5f), (field.text, slider.value));
         slider.value = 3;
         Assert.Equal((3, "3"), (StaticVariableField_For_GazeTest.WORD_LOOPCOUNT, field.text));
-        Game.Run("click Canvas/OptionBtn", "click OptionCanvas/WordLoopInputField", "type 9");
+        Game.Run("click Canvas/OptionBtn", "click OptionCanvas/WordLoopInputField", "type 12");
         Assert.Equal((10, "10", 10f), (StaticVariableField_For_GazeTest.WORD_LOOPCOUNT, field.text, slider.value));
         field.text = "";
         Game.Run("type 0");

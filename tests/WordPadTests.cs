@@ -43,6 +43,8 @@ public class WordPadTests
         var answer = Field<List<string>>(manager, "answer");
         Assert.Equal(10, answer.Count);
         Assert.Equal(string.Concat(answer), Game.Find<TMP_Text>("Canvas/AnswerText").text);
+        // Picked in real time, as the helper runs, so the clicks find the eyes seen.
+        Player.Program.Paced = true;
         for (int i = 0; i < 10; i++)
         {
             var wrong = answer[i] == "あ" ? "い" : "あ";
@@ -51,6 +53,8 @@ public class WordPadTests
             if (i == 2) Dwell(answer[i], 1.4f);
             else Click(answer[i]);
         }
+        Player.Program.Paced = false;
+        Assert.False(StaticVariableField_For_GazeTest.Cheating_bool);
         var times = Field<List<float>>(manager, "answer_time");
         var rows = File.ReadAllLines(Game.Files("WordTest_*.csv").Single());
         Assert.Equal("Answer,Correct,Time[s]", rows[0].TrimStart('\uFEFF'));

@@ -1,5 +1,5 @@
 // The engine's part: registers the three scenes, loads build scene 0 and runs the frame loop at a
-// fixed step. The pointer and keys come from an input file that stands in for the mouse and
+// fixed step, each frame taking at least that step of real time. The pointer and keys come from an input file that stands in for the mouse and
 // keyboard, one command a line:
 //   move X Y          put the pointer at screen pixel (X, Y), origin bottom left
 //   click [PATH]      click at the pointer, or first move it to the object GameObject.Find(PATH)
@@ -10,7 +10,9 @@
 // the engine does on quit, and prints the engine log.
 using System;
 using System.Globalization;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 
 namespace Player
@@ -18,6 +20,10 @@ namespace Player
     public static class Program
     {
         public const float STEP = 0.02f;
+
+        /// <summary>Frames keep real time, as the engine's loop does (set by Main; tests may run unpaced).</summary>
+        public static bool Paced;
+        static readonly Stopwatch frameClock = Stopwatch.StartNew();
 
         public static void Register()
         {
@@ -33,6 +39,7 @@ namespace Player
                 Console.Error.WriteLine("usage: Player.exe INPUTFILE");
                 return 2;
             }
+            Paced = true;
             Register();
             Engine.LoadScene("TitleScene");
             foreach (var line in File.ReadAllLines(args[0]))
@@ -54,25 +61,34 @@ namespace Player
                 case "move":
                     var xy = rest.Split(' ');
                     Input.mousePosition = new Vector3(Number(xy[0]), Number(xy[1]), 0);
-                    Engine.Step(STEP);
+                    Frame();
                     break;
                 case "click":
                     if (rest.Length > 0) Input.mousePosition = GameObject.Find(rest).transform.position;
                     Input.PressMouseButton(0);
-                    Engine.Step(STEP);
+                    Frame();
                     break;
                 case "key":
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
-                    Engine.Step(STEP);
+                    Frame();
                     break;
                 case "type":
                     UnityEngine.UI.InputField.Type(rest);
-                    Engine.Step(STEP);
+                    Frame();
                     break;
                 case "wait":
-                    for (float t = 0; t < Number(rest) && !Engine.QuitRequested; t += STEP) Engine.Step(STEP);
+                    for (float t = 0; t < Number(rest) && !Engine.QuitRequested; t += STEP) Frame();
                     break;
             }
+        }
+
+        /// <summary>One frame; paced, it lasts at least STEP of real time.</summary>
+        static void Frame()
+        {
+            Engine.Step(STEP);
+            var rest = STEP * 1000 - frameClock.Elapsed.TotalMilliseconds;
+            if (Paced && rest > 0) Thread.Sleep(TimeSpan.FromMilliseconds(rest));
+            frameClock.Restart();
         }
 
         static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);

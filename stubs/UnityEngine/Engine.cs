@@ -99,8 +99,9 @@ namespace UnityEngine
                 if (Call(b, "Start") is IEnumerator routine) b.StartCoroutine(routine);
             }
             SendPointerEvents();
-            foreach (var b in Behaviours().ToList()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "FixedUpdate");
-            foreach (var b in Behaviours().ToList()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "Update");
+            // A behaviour made during this frame's Start pass gets its Start next frame, before its first Update.
+            foreach (var b in Behaviours().ToList()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "FixedUpdate");
+            foreach (var b in Behaviours().ToList()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "Update");
             foreach (var c in coroutines.ToList()) if (!c.endOfFrame && c.resumeFrame <= frame && c.waiting()) Advance(c);
             foreach (var c in coroutines.ToList()) if (c.endOfFrame) { c.endOfFrame = false; Advance(c); }
             coroutines.RemoveAll(c => c.done);

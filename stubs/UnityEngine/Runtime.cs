@@ -28,8 +28,13 @@ namespace UnityEngine
         public static bool GetKeyDown(string name)
             => Enum.TryParse(name, true, out KeyCode key) ? keysDown.Contains(key) : false;
         public static bool GetMouseButtonDown(int button) => buttonsDown.Contains(button);
-        /// <summary>No joystick or arrow-key axes are fed: 0.</summary>
-        public static float GetAxis(string axis) => 0;
+        /// <summary>"Horizontal" and "Vertical" follow the arrow keys of the frame: -1, 0 or 1.</summary>
+        public static float GetAxis(string axis)
+            => axis == "Horizontal" ? Axis(KeyCode.LeftArrow, KeyCode.RightArrow)
+             : axis == "Vertical" ? Axis(KeyCode.DownArrow, KeyCode.UpArrow) : 0;
+
+        static float Axis(KeyCode negative, KeyCode positive)
+            => (keysDown.Contains(positive) ? 1 : 0) - (keysDown.Contains(negative) ? 1 : 0);
 
         // The host's side: what happens in the next frame.
         public static void PressKey(KeyCode key) { keysDown.Add(key); }

@@ -151,15 +151,21 @@ namespace UnityEngine.UI
         }
 
         public void ActivateInputField() { Focused = this; }
-        internal override void Press() { ActivateInputField(); }
+        internal override void Press() { ActivateInputField(); SelectedAll = true; }
 
         public static Selectable Focused { get; internal set; }
+        /// <summary>A click that focuses a field selects its whole text.</summary>
+        internal static bool SelectedAll;
 
-        /// <summary>The host's keyboard: appends to the focused field, then ends the edit (Enter).</summary>
+        /// <summary>
+        /// The host's keyboard: replaces the selected text of the focused field or appends to it,
+        /// then ends the edit (Enter).
+        /// </summary>
         public static void Type(string typed)
         {
-            if (Focused is InputField f) { f.text += typed; f.onEndEdit.Invoke(f.text); }
-            else if (Focused is TMPro.TMP_InputField t) { t.text += typed; t.onEndEdit.Invoke(t.text); }
+            if (Focused is InputField f) { f.text = (SelectedAll ? "" : f.text) + typed; f.onEndEdit.Invoke(f.text); }
+            else if (Focused is TMPro.TMP_InputField t) { t.text = (SelectedAll ? "" : t.text) + typed; t.onEndEdit.Invoke(t.text); }
+            SelectedAll = false;
         }
     }
 }
@@ -191,7 +197,7 @@ namespace TMPro
         }
 
         public void ActivateInputField() { UnityEngine.UI.InputField.Focused = this; }
-        internal override void Press() { ActivateInputField(); }
+        internal override void Press() { ActivateInputField(); UnityEngine.UI.InputField.SelectedAll = true; }
     }
 }
 

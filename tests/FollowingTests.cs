@@ -54,11 +54,22 @@ public class FollowingTests
             .Where(t => t.name == "NumOfGazeFollowLocus(Clone)").Select(t => t.GetComponent<TMP_Text>().text);
         Assert.Equal(new[] { "1", "2", "3" }, labels.OrderBy(s => s));
 
-        // The arrow keys step through the following results.
+        // Both graphs stand together, every dot within the graph's area, whichever is in front.
+        Assert.Equal(2, StaticVariableField_For_GazeTest.LineRendererList.Count);
+        foreach (var button in new[] { "LinearityBtn_GazeFollow", "AccuracyBtn_GazeFollow" })
+        {
+            Game.Run("click RadarChartCanvas_Following/" + button);
+            Assert.All(StaticVariableField_For_GazeTest.LineRendererList, line => Assert.True(line.enabled));
+            Assert.All(StaticVariableField_For_GazeTest.DotObjectList.Take(2).SelectMany(d => d),
+                dot => Assert.True(dot.activeSelf && dot.transform.position.y >= -2 && dot.transform.position.y <= 2));
+        }
+
+        // The arrow keys step through the following results, to the following heat map and its trace.
         Game.Run("key RightArrow");
         Assert.True(Game.Find<Canvas>("ParamCanvas_Following").enabled);
         Game.Run("key RightArrow");
-        Assert.True(Game.Find<Canvas>("HeatMapCanvas").enabled && Game.Find<Canvas>("ResultStageCanvas_Following").enabled);
+        Assert.True(Game.Find<Canvas>("HeatMapCanvas_Following").enabled && Game.Find<Canvas>("ResultStageCanvas_Following").enabled);
+        Assert.NotNull(Game.Find<Image>("HeatMapCanvas_Following/LineCanvas_Following").sprite);
         Game.Run("key LeftArrow");
         Assert.True(Game.Find<Canvas>("ParamCanvas_Following").enabled);
     }

@@ -91,17 +91,20 @@ public class GazeRulesTests
     {
         StartScene();
         var graph = Game.Find<CreateGraph>("ScriptObject");
-        graph.MakeGraphLine(new List<float> { 0.5f, 1 }, new List<float> { 0.2f, 0.4f }, new List<float> { 0.9f, 0.8f });
+        graph.MakeGraphLine(new List<float> { 0.5f, -1 }, new List<float> { 0.2f, 0.4f }, new List<float> { 0.9f, 0.8f });
         var lines = StaticVariableField_For_GazeTest.LineRendererList;
         var dots = StaticVariableField_For_GazeTest.DotObjectList;
         Assert.Equal(new[] { true, false, false }, lines.Select(r => r.enabled));
         Assert.Equal(StaticVariableField_For_GazeTest.DotR_FrontPosList[1], dots[0][1].transform.position);
         Assert.False(dots[1][0].activeSelf);
+        // Linearity -1 is as straight as 1: drawn at the graph's top.
+        Assert.Equal(2f, dots[0][1].transform.position.y, 3);
 
         StaticVariableField_For_GazeTest.CreatedParam = true;
         Game.Run("key RightArrow", "key RightArrow");
         Assert.True(Game.Find<Canvas>("GazeCanvas").enabled);
         Assert.False(Game.Find<Canvas>("ParamCanvas").enabled);
+        Assert.Equal("Linearity", Game.Find<Text>("GazeCanvas/GraphTitle").text);
         Game.Run("click GazeCanvas/RightBtn");
         Assert.Equal(1, StaticVariableField_For_GazeTest.GraphLineCount);
         Assert.Equal(new[] { false, true, false }, lines.Select(r => r.enabled));

@@ -4,8 +4,9 @@ using UnityEngine;
 /// <summary>
 /// Result graphs: the radar chart of the indicators, and one line graph per indicator with a dot
 /// per target. Each graph keeps two position lists, the same points behind (PosList) and in front
-/// (FrontPosList); GraphBtn swaps them so that the selected graph is drawn on top. Only graph 0 is
-/// shown at first, as GraphBtn starts at GraphLineCount 0.
+/// (FrontPosList); GraphBtn swaps them so that the selected graph is drawn on top. Of the gaze
+/// graphs only graph 0 is shown at first, as GraphBtn starts at GraphLineCount 0; the two following
+/// graphs are shown together. Linearity is plotted by its size, as the score counts it.
 /// </summary>
 public class CreateGraph : MonoBehaviour
 {
@@ -40,7 +41,7 @@ public class CreateGraph : MonoBehaviour
     // 0 線形性, 1 安定性, 2 正確性
     public void MakeGraphLine(List<float> lList, List<float> sList, List<float> aList)
     {
-        MakeLine(0, lList, StaticVariableField_For_GazeTest.DotRPosList, StaticVariableField_For_GazeTest.DotR_FrontPosList);
+        MakeLine(0, lList.ConvertAll(Mathf.Abs), StaticVariableField_For_GazeTest.DotRPosList, StaticVariableField_For_GazeTest.DotR_FrontPosList);
         MakeLine(1, sList, StaticVariableField_For_GazeTest.DotBPosList, StaticVariableField_For_GazeTest.DotB_FrontPosList);
         MakeLine(2, aList, StaticVariableField_For_GazeTest.DotYPosList, StaticVariableField_For_GazeTest.DotY_FrontPosList);
     }
@@ -48,8 +49,8 @@ public class CreateGraph : MonoBehaviour
     // 0 線形性, 1 正確性
     public void MakeGraphLine_GazeFollow(List<float> lList, List<float> aList)
     {
-        MakeLine(0, lList, StaticVariableField_For_GazeTest.DotRPosList_GazeFollow, StaticVariableField_For_GazeTest.DotR_FrontPosList_GazeFollow);
-        MakeLine(1, aList, StaticVariableField_For_GazeTest.DotYPosList_GazeFollow, StaticVariableField_For_GazeTest.DotY_FrontPosList_GazeFollow);
+        MakeLine(0, lList.ConvertAll(Mathf.Abs), StaticVariableField_For_GazeTest.DotRPosList_GazeFollow, StaticVariableField_For_GazeTest.DotR_FrontPosList_GazeFollow, true);
+        MakeLine(1, aList, StaticVariableField_For_GazeTest.DotYPosList_GazeFollow, StaticVariableField_For_GazeTest.DotY_FrontPosList_GazeFollow, true);
     }
 
     // The axes start at the top and go clockwise; the last point closes the polygon.
@@ -65,7 +66,7 @@ public class CreateGraph : MonoBehaviour
         }
     }
 
-    private void MakeLine(int index, List<float> values, List<Vector3> posList, List<Vector3> frontPosList)
+    private void MakeLine(int index, List<float> values, List<Vector3> posList, List<Vector3> frontPosList, bool allShown = false)
     {
         float step = values.Count > 1 ? graphWidth / (values.Count - 1) : 0;
         for (int i = 0; i < values.Count; i++)
@@ -80,14 +81,14 @@ public class CreateGraph : MonoBehaviour
         LineRenderer line = Instantiate(graphLineObject, graphParent).GetComponent<LineRenderer>();
         line.positionCount = values.Count;
         line.SetPositions(shown.ToArray());
-        line.enabled = index == 0;
+        line.enabled = allShown || index == 0;
         StaticVariableField_For_GazeTest.LineRendererList.Add(line);
 
         for (int i = 0; i < values.Count; i++)
         {
             GameObject dot = Instantiate(dotObject, graphParent);
             dot.transform.position = shown[i];
-            dot.SetActive(index == 0);
+            dot.SetActive(allShown || index == 0);
             StaticVariableField_For_GazeTest.DotObjectList[index].Add(dot);
         }
     }

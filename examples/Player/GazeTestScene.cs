@@ -214,7 +214,7 @@ namespace Player
             {
                 ("MainCanvas", main), ("ParamCanvas", param), ("GazeTraceCanvas", trace), ("GazeCanvas", gazeCanvas),
                 ("radarChartCanvas_Following", radarFollowing), ("resultStageCanvas_Following", stageFollowing),
-                ("ParamCanvas_Following", paramFollowing), ("HeatMapCanvas", heatMap), ("ThroughTestCanvas", through),
+                ("ParamCanvas_Following", paramFollowing), ("HeatMapCanvas", heatMapFollowing), ("ThroughTestCanvas", through),
                 ("ResultCamera", resultCamera), ("selectSEObject", selectSE),
             };
             foreach (var (field, value) in s) Set(shortCut, field, value);
@@ -228,7 +228,9 @@ namespace Player
             var right = Button("RightBtn", gazeCanvas.transform, 300, -300, graphBtn.ClickedRightBtn);
             Set(graphBtn, "button", new[] { left, right });
             Set(graphBtn, "btnImage", new[] { left.gameObject.Get<Image>(), right.gameObject.Get<Image>() });
-            Set(graphBtn, "graphTitle_txt", Text("GraphTitle", gazeCanvas.transform, 0, 300));
+            var graphTitle = Text("GraphTitle", gazeCanvas.transform, 0, 300);
+            graphTitle.text = "Linearity";
+            Set(graphBtn, "graphTitle_txt", graphTitle);
             Set(graphBtn, "lineImage", Image("LineImage", gazeCanvas.transform));
             Button("LinearityBtn", gazeCanvas.transform, -200, 250, graphBtn.ClickedLinearityBtn);
             Button("StabilityBtn", gazeCanvas.transform, 0, 250, graphBtn.ClickedStabilityBtn);

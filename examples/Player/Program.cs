@@ -1,6 +1,6 @@
 // The engine's part: registers the three scenes, loads build scene 0 and runs the frame loop at a
-// fixed step, each frame taking at least that step of real time. The pointer and keys come from an input file that stands in for the mouse and
-// keyboard, one command a line:
+// fixed step, each frame taking at least that step of real time. The pointer and keys come from an
+// input file that stands in for the mouse and keyboard, one command a line:
 //   move X Y          put the pointer at screen pixel (X, Y), origin bottom left
 //   click [PATH]      click at the pointer, or first move it to the object GameObject.Find(PATH)
 //   key NAME          press a key (KeyCode name) in the next frame
@@ -9,8 +9,8 @@
 // The program ends on Application.Quit or at the end of the file, where the scene is torn down as
 // the engine does on quit, and prints the engine log.
 using System;
-using System.Globalization;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using UnityEngine;

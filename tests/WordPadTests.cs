@@ -36,14 +36,15 @@ public class WordPadTests
         Game.Start("TitleScene");
         StaticVariableField_For_GazeTest.WORD_LOOPCOUNT = 1;
         StaticVariableField_For_GazeTest.Agree_bool = true;
-        Game.Run("click Canvas/WordInputBtn", "wait 0.1", "key X", "wait 6");
+        Game.Run("click Canvas/WordInputBtn", "wait 0.1");
+        // The countdown and the picks run in real time, as the helper does, so the clicks find the eyes seen.
+        Game.Paced("key X", "wait 6");
         Assert.True(Manager.EndCountDown);
         Assert.Equal(46, GameObject.Find("Canvas").transform.Cast<Transform>().Count(t => t.name == "WordPanel(Clone)"));
         var manager = Game.Find<Manager>("ScriptObject");
         var answer = Field<List<string>>(manager, "answer");
         Assert.Equal(10, answer.Count);
         Assert.Equal(string.Concat(answer), Game.Find<TMP_Text>("Canvas/AnswerText").text);
-        // Picked in real time, as the helper runs, so the clicks find the eyes seen.
         Player.Program.Paced = true;
         for (int i = 0; i < 10; i++)
         {

@@ -36,6 +36,8 @@ public class BothTests
         Assert.NotNull(GameObject.Find("CautionCanvas"));
         Game.Run("click ConsentFormCanvas/AgreeBtn");
         Assert.True(StaticVariableField_For_GazeTest.Agree_bool);
+        // Real time before X, as a player takes, so the helper streams by the first target.
+        if (eyes) Game.Paced("wait 2");
 
         Round(6);
         Assert.True(Game.Until(() => StaticVariableField_For_GazeTest.TOTALOBJECTNUM == 15 && GameObject.Find("CautionCanvas") != null, 20));

@@ -36,6 +36,8 @@ public static class Game
         StaticVariableField_For_GazeTest.WORD_LOOPCOUNT = 5;
         StaticVariableField_For_GazeTest.PlayerName = "";
         StaticVariableField_For_GazeTest.PlayerAge = "";
+        StaticVariableField_For_GazeTest.NotDetectingEyes_int = 0;
+        StaticVariableField_For_GazeTest.Cheating_bool = false;
         Player.Program.Register();
         Engine.LoadScene(scene);
     }

@@ -59,6 +59,13 @@ public class GazeMouseTests
         Assert.Contains("false", UnityEngine.Debug.Lines);
         Game.Run("key Return");
         Assert.Null(typeof(Exe_Awake).GetField("cmdprocess", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gazeMouse));
+
+        // Process raises the exit handler when it sees the closed helper's end late; the game carries on.
+        typeof(Exe_Awake).GetMethod("cmdprocess_Exited", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(gazeMouse, new object[] { null, EventArgs.Empty });
+        var logged = Count("false");
+        Game.Wait(1.5f);
+        Assert.True(Count("false") > logged);
     }
 
     [Fact]

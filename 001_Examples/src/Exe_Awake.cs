@@ -154,10 +154,15 @@ public class Exe_Awake : MonoBehaviour
 
     /// <summary>
     /// This runs on the process's thread when the helper exits on its own, and it nulls the handle
-    /// just like Return does.
+    /// just like Return does. It also runs when the exit of a helper that the game closed is seen
+    /// late; that handle is already closed and is passed over.
     /// </summary>
     void cmdprocess_Exited(object sender, System.EventArgs e)
     {
+        if (cmdprocess == null)
+        {
+            return;
+        }
         cmdprocess.Dispose();
         cmdprocess = null;
     }

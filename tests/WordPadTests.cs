@@ -110,6 +110,9 @@ public class WordPadTests
         Assert.InRange(Manager.Out_Time.Single(), 2.1f, 2.3f);
         // Each pick sent "9" to the vibration device.
         Assert.True(SpinWait.SpinUntil(() => File.ReadAllText(received) == "99", 5000), File.ReadAllText(received));
+        // A later hover records its own time alone.
+        Game.Run("move 100 100", "wait 1.2", "move 5 5");
+        Assert.InRange(Manager.Out_Time[1], 0.1f, 0.3f);
         Manager.Vibe = false;
         socat.Kill();
     }

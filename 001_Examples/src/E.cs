@@ -83,6 +83,7 @@ public class E : MonoBehaviour, UnityEngine.EventSystems.IPointerEnterHandler, U
         if (inputed_word == true)
         {
             Manager.Out_Time.Add(out_time);
+            out_time = 0;
             inputed_word = false;
         }
     }

@@ -106,6 +106,7 @@ public class HA : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler//ãƒã
         if (inputed_word)
         {
             Manager.Out_Time.Add(out_time);
+            out_time = 0;
             inputed_word = false;
         }
         

@@ -95,9 +95,9 @@ public class I : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         time_count = false;
         if (inputed_word)
         {
-            // out_time is never reset here, so each recorded value includes all earlier dwell time
-            // since Start.
+            // out_time is cleared once recorded, so each value covers this hover alone.
             Manager.Out_Time.Add(out_time);
+            out_time = 0;
             inputed_word = false;
         }
        

@@ -107,6 +107,7 @@ public class MO : MonoBehaviour, IPointerEnterHandler ,IPointerExitHandler
         if(inputed_word == true)
         {
             Manager.Out_Time.Add(out_time); 
+            out_time = 0f;
             inputed_word = false;
         }
     }

@@ -82,6 +82,7 @@ public class O : MonoBehaviour, UnityEngine.EventSystems.IPointerEnterHandler, U
         if (inputed_word == true)
         {
             Manager.Out_Time.Add(out_time);
+            out_time = 0;
             inputed_word = false;
         }
     }

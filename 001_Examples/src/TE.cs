@@ -87,6 +87,7 @@ public class TE : MonoBehaviour,
         if (inputed_word == true)
         {
             Manager.Out_Time.Add(out_time);
+            out_time = 0;
             inputed_word = false;
         }
     }

@@ -105,6 +105,7 @@ public class U : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler//ポイ
         if (inputed_word)
         {
             Manager.Out_Time.Add(out_time);
+            out_time = 0;
             inputed_word = false;
         }
 

@@ -90,6 +90,7 @@ public class YO : MonoBehaviour,
         if (inputed_word == true)
         {
             Manager.Out_Time.Add(out_time);
+            out_time = 0;
             inputed_word = false;
         }
     }

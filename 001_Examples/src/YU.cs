@@ -86,6 +86,7 @@ public class YU : MonoBehaviour,
         if (inputed_word == true)
         {
             Manager.Out_Time.Add(out_time);
+            out_time = 0;
             inputed_word = false;
         }
     }

@@ -66,6 +66,14 @@ public class GazeMouseTests
         var logged = Count("false");
         Game.Wait(1.5f);
         Assert.True(Count("false") > logged);
+
+        // X and a scene load pass over the closed helper.
+        Engine.LoadScene("GazeTestScene");
+        Game.Wait(0.1f);
+        Game.Run("key X");
+        Engine.LoadScene("TitleScene");
+        Game.Wait(0.1f);
+        lock (UnityEngine.Debug.Lines) Assert.DoesNotContain(UnityEngine.Debug.Lines, l => l.Contains("NullReferenceException"));
     }
 
     [Fact]

@@ -77,7 +77,7 @@ public class Exe_Awake : MonoBehaviour
             //XキーでGazemouse制御
             if (!X_Push)
             {
-                cmdprocess.StandardInput.WriteLine("mouse_on");
+                cmdprocess?.StandardInput.WriteLine("mouse_on");
                 if (cautionCanvas.activeSelf)
                 {
                     cautionCanvas.SetActive(false);
@@ -86,14 +86,14 @@ public class Exe_Awake : MonoBehaviour
             }
             else if (X_Push)
             {
-                cmdprocess.StandardInput.WriteLine("mouse_off");
+                cmdprocess?.StandardInput.WriteLine("mouse_off");
                 X_Push = false;
             }
         }
 
 
         // Return shuts the helper down. After that cmdprocess is null, and X, the button and the
-        // scene handlers would throw if they write to it.
+        // scene handlers pass over it.
         if (Input.GetKeyDown(KeyCode.Return) && cmdprocess != null && !cmdprocess.HasExited)
         {
             cmdprocess.CloseMainWindow();
@@ -183,12 +183,12 @@ public class Exe_Awake : MonoBehaviour
     {
         if (!X_Push)
         {
-            cmdprocess.StandardInput.WriteLine("mouse_on");
+            cmdprocess?.StandardInput.WriteLine("mouse_on");
             X_Push = true;
         }
         else if (X_Push)
         {
-            cmdprocess.StandardInput.WriteLine("mouse_off");
+            cmdprocess?.StandardInput.WriteLine("mouse_off");
             X_Push = false;
         }
     }
@@ -197,7 +197,7 @@ public class Exe_Awake : MonoBehaviour
     {
         if (X_Push)
         {
-            cmdprocess.StandardInput.WriteLine("mouse_off");
+            cmdprocess?.StandardInput.WriteLine("mouse_off");
             X_Push = false;
         }
 
@@ -212,7 +212,7 @@ public class Exe_Awake : MonoBehaviour
 
         if (X_Push)
         {
-            cmdprocess.StandardInput.WriteLine("mouse_off");
+            cmdprocess?.StandardInput.WriteLine("mouse_off");
             X_Push = false;
         }
 
@@ -226,7 +226,7 @@ public class Exe_Awake : MonoBehaviour
         {
             if (X_Push)
             {
-                cmdprocess.StandardInput.WriteLine("mouse_off");
+                cmdprocess?.StandardInput.WriteLine("mouse_off");
                 X_Push = false;
             }
         }

@@ -141,13 +141,26 @@ public class TitleTests
     {
         Game.Start("TitleScene");
         Directory.CreateDirectory(Path.Combine(Game.Folder, "log"));
-        Output("A", 80);
-        Output("", 90);
-        Output("B", 80);
-        Output("C", 70);
-        var rows = File.ReadAllLines(Path.Combine(Game.Folder, "log/RankingData.inf"));
+        // A second score in the same scene keeps the first.
+        var first = new GameObject("Result", typeof(OutputResult));
+        Engine.Step(0.02f);
+        first.GetComponent<OutputResult>().Output("A", 80);
+        first.GetComponent<OutputResult>().Output("", 90);
+        // A culture with a decimal comma writes and reads the same columns.
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Output("C", 70.5f);
+            Output("B", 80);
+        }
+        finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+        var path = Path.Combine(Game.Folder, "log/RankingData.inf");
+        var rows = File.ReadAllLines(path);
         Assert.Equal("PlayerName,Score,PlayTime", rows[0].TrimStart('\uFEFF'));
-        Assert.Equal(new[] { "No Name,90", "A,80", "B,80", "C,70" }, rows.Skip(1).Select(r => string.Join(",", r.Split(',').Take(2))));
+        Assert.Equal(new[] { "No Name,90", "A,80", "B,80", "C,70.5" }, rows.Skip(1).Select(r => string.Join(",", r.Split(',').Take(2))));
+        // A line with no comma, such as a blank one, is passed over.
+        File.AppendAllText(path, "\n");
 
         Engine.LoadScene("TitleScene");
         Game.Wait(0.1f);

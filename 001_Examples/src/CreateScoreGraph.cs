@@ -71,7 +71,7 @@ public class CreateScoreGraph : MonoBehaviour
         List<int> getScore = new List<int>();
         // Scores are truncated toward zero, so 79.9 counts as 79; scores outside 40 to 100 are
         // left out of the graph.
-        for (int i = 0; i < playerScoreList.Count; i++) { getScore.Add((int)float.Parse(playerScoreList[i])); }
+        for (int i = 0; i < playerScoreList.Count; i++) { getScore.Add((int)float.Parse(playerScoreList[i], System.Globalization.CultureInfo.InvariantCulture)); }
 
         int j;
         for (int i = MINVALUE; i <= MAXVALUE; i++)

@@ -44,14 +44,14 @@ public class GetRankingData : MonoBehaviour
 
             while (sr.Peek() >= 0)
             {
-                // A line with no comma throws on the index [1] below.
+                // A line with no comma, such as a blank one, is passed over.
                 string[] _loadData = sr.ReadLine().Split(',');
 
                 if (!onceRead)
                 {
                     onceRead = true;
                 }
-                else
+                else if (_loadData.Length > 1)
                 {
                     playerNameList.Add(_loadData[0]);
                     playerScoreList.Add(_loadData[1]);

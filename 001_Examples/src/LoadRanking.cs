@@ -30,8 +30,8 @@ public class LoadRanking : MonoBehaviour
     /// <summary>
     /// Appends to both text fields without clearing them, so each call adds another five rows.
     /// Always writes MAX rows: the first l entries from the lists, then placeholders. If l exceeds
-    /// either list's count, indexing throws; entries beyond MAX are ignored. float.Parse uses the
-    /// current culture and throws on text that is not a number.
+    /// either list's count, indexing throws; entries beyond MAX are ignored. float.Parse reads the
+    /// invariant culture that OutputResult writes and throws on text that is not a number.
     /// </summary>
     public void Load(int l, List<string> playerNameList, List<string> playerScoreList)
     {
@@ -46,12 +46,12 @@ public class LoadRanking : MonoBehaviour
                         playerName_txt.text += (i + 1).ToString() + ". " + playerNameList[i];
                         // "N2" rounds to two decimals with group separators, e.g. 1234.567 shows
                         // as 1,234.57.
-                        score_txt.text += "    Score : " + float.Parse(playerScoreList[i]).ToString("N2");
+                        score_txt.text += "    Score : " + float.Parse(playerScoreList[i], System.Globalization.CultureInfo.InvariantCulture).ToString("N2");
                     }
                     else
                     {
                         playerName_txt.text += (i + 1).ToString() + ". " + playerNameList[i];
-                        score_txt.text += "   Score : " + float.Parse(playerScoreList[i]).ToString("N2");
+                        score_txt.text += "   Score : " + float.Parse(playerScoreList[i], System.Globalization.CultureInfo.InvariantCulture).ToString("N2");
                     }
 
                     // Each row adds the same line breaks to both fields, keeping name and score on
@@ -59,7 +59,7 @@ public class LoadRanking : MonoBehaviour
                     playerName_txt.text += "\n" + "\n";
                     score_txt.text += "\n" + "\n";
 
-                    int s = (int)float.Parse(playerScoreList[i]);
+                    int s = (int)float.Parse(playerScoreList[i], System.Globalization.CultureInfo.InvariantCulture);
                     Debug.Log(s);
                 }
                 else

@@ -49,15 +49,14 @@ public class OutputResult : MonoBehaviour
                 // would shift the columns.
                 string[] st = sr.ReadLine().Split(',');
 
-                // The first line is the header and is skipped; every later line is loaded into the
-                // lists.
+                // The first line is the header and is skipped; every later line with its three
+                // fields is loaded into the lists.
                 if (!onceRead) onceRead = true;
-                else
+                else if (st.Length > 2)
                 {
                     playerName.Add(st[0]);
-                    // float.Parse uses the current culture, the same culture Write uses when
-                    // saving the score.
-                    playerScore.Add(float.Parse(st[1]));
+                    // The score is read in the invariant culture that Output writes it in.
+                    playerScore.Add(float.Parse(st[1], System.Globalization.CultureInfo.InvariantCulture));
                     playerPlayTime.Add(st[2]);
                 }
             }
@@ -77,8 +76,8 @@ public class OutputResult : MonoBehaviour
         //名前がなかったら.
         if (playername == "" || playername == null) playername = "No Name";
 
-        // On first creation only the header and this single row are written; the in-memory lists
-        // are left as they are.
+        // On first creation only the header and this single row are written, and the row goes
+        // into the lists for the next call.
         if (!File.Exists(path + "RankingData.inf"))
         {
             sw = new StreamWriter(path + "RankingData.inf", false, utf8Enc);
@@ -93,9 +92,12 @@ public class OutputResult : MonoBehaviour
             //1行をカンマ区切りで書き込み
             sw.Write(playername);
             sw.Write(",");
-            sw.Write(playerscore);
+            sw.Write(playerscore.ToString(System.Globalization.CultureInfo.InvariantCulture));
             sw.Write(",");
             sw.WriteLine(playTime);
+            playerName.Add(playername);
+            playerScore.Add(playerscore);
+            playerPlayTime.Add(playTime);
         }
        else
         {
@@ -154,7 +156,7 @@ public class OutputResult : MonoBehaviour
                 //1行をカンマ区切りで書き込み
                 sw.Write(playerName[Cnt]);
                 sw.Write(",");
-                sw.Write(playerScore[Cnt]);
+                sw.Write(playerScore[Cnt].ToString(System.Globalization.CultureInfo.InvariantCulture));
                 sw.Write(",");
                 sw.WriteLine(playerPlayTime[Cnt]);
             }

@@ -62,7 +62,7 @@ public class SceneHelperTests
         DontDestroy_object.Game_Counter = 2;
         DontDestroy_object.Reset_Use_VIbeMan = true;
         Game.Wait(0.02f);
-        Assert.Equal(12, DontDestroy_object.Use_VibeMan.Count);
+        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, DontDestroy_object.Use_VibeMan);
         Assert.Equal((6, false), (DontDestroy_object.Game_Counter, DontDestroy_object.Reset_Use_VIbeMan));
     }
 }

@@ -35,6 +35,7 @@ public class DontDestroy_object : MonoBehaviour
         // flag is then cleared so it runs once.
         if (Reset_Use_VIbeMan == true)
         {
+            Use_VibeMan.Clear();
             for (int i = 0; i < 6; i++)
             {
                 Use_VibeMan.Add(i);

@@ -24,7 +24,7 @@ public class ReportTests
 
         var csv = File.ReadAllLines(Game.Files("GazeData_*.csv").Single());
         var samples = csv.Skip(1).Select(l => l.Split(',').Select(float.Parse).ToArray()).ToArray();
-        Assert.Equal("1280,720," + (samples.Length + 1) + ",30", csv[0].TrimStart('\uFEFF'));
+        Assert.Equal("1280,720," + samples.Length + ",30", csv[0].TrimStart('\uFEFF'));
         Assert.Equal(0.02f, samples[0][0], 3);
         Assert.True(samples.Zip(samples.Skip(1), (a, b) => b[0] > a[0]).All(x => x));
 

@@ -65,10 +65,9 @@ public class CalcTest : MonoBehaviour
     private void Log()
     {
         Encoding enc = Encoding.GetEncoding("UTF-8");
-        string now = System.DateTime.Now.ToString("yyyyMMdd_hhmmss");
+        string now = System.DateTime.Now.ToString("yyyyMMdd_HHmmss");
 
-        // The timestamp in the name gives a new file per run; hh is a 12-hour clock, so runs
-        // twelve hours apart in the same second and day would share one name and append to it.
+        // The timestamp in the name, on a 24-hour clock, gives a new file per run.
         StreamWriter sw = new StreamWriter(Application.dataPath +"/TestData_" + now + ".csv", true, enc);
 
         for (int i = 0; i < objectGazeX_list.Count;i++)

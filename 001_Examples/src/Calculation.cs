@@ -1002,9 +1002,9 @@ public class Calculation : MonoBehaviour
             Directory.CreateDirectory(path);
 
         Encoding utf8 = Encoding.GetEncoding("UTF-8");
-        // "hh" is the 12-hour clock without AM/PM, so runs twelve hours apart produce the same
-        // name. Because the writer appends, they would share one file.
-        nowDate = DateTime.Now.ToString("yyyyMMdd_hhmmss");
+        // The name carries the 24-hour time; the writer appends, so runs in the same second would
+        // share one file.
+        nowDate = DateTime.Now.ToString("yyyyMMdd_HHmmss");
         StreamWriter writer = new StreamWriter(path + "/GazeTest_" + nowDate + ".csv", true, utf8);
 
         writer.WriteLine("Weights");
@@ -1290,6 +1290,7 @@ public class Calculation : MonoBehaviour
         }
 
         Debug.Log("Sended.");
+        www.Dispose();
 
         
     }
@@ -1392,7 +1393,7 @@ public class Calculation : MonoBehaviour
             Directory.CreateDirectory(path);
 
         Encoding utf8 = Encoding.GetEncoding("UTF-8");
-        string nowDate = DateTime.Now.ToString("yyyyMMdd_hhmmss");
+        string nowDate = DateTime.Now.ToString("yyyyMMdd_HHmmss");
         StreamWriter writer = new StreamWriter(path + "/GazeFollowing_" + nowDate + ".csv", true, utf8);
 
 

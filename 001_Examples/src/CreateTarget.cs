@@ -364,9 +364,8 @@ public class CreateTarget : MonoBehaviour
 
         //動きpositionを記録しているリストを生成
         createRot_list = new List<float>();
-        // The trace images are spread evenly around a full turn. The angle is truncated to whole
-        // degrees first, so with 7 objects the interval 51.43 becomes 51, and the last one sits at
-        // 306 rather than 308.57.
+        // The trace images are spread evenly around a full turn, at the angles the following
+        // targets start from: with 7 objects the last one sits at 308.57.
         float interval = 360.0f / StaticVariableField_For_GazeTest.TOTALOBJECTNUM_FOLLOWING;
 
         for (int i = 0; i < StaticVariableField_For_GazeTest.TOTALOBJECTNUM_FOLLOWING; i++)
@@ -377,7 +376,7 @@ public class CreateTarget : MonoBehaviour
             TraceObj.transform.parent = GazeFollowingStageResultParentObject_obj.transform;
             TraceObj.transform.localPosition = new Vector3(0f, 0f, 0f);
             TraceObj.transform.localScale = Vector3.one;
-            TraceObj.transform.localEulerAngles = new Vector3(0f, 0f, (float)((int)interval * i));
+            TraceObj.transform.localEulerAngles = new Vector3(0f, 0f, interval * i);
             // Each new trace is moved to index 0. Lines 376 and 377 later put the stage and leaf
             // at 0 and 1, so both draw beneath every trace.
             TraceObj.transform.SetSiblingIndex(0);

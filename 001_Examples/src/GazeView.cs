@@ -105,8 +105,8 @@ public class GazeView : MonoBehaviour
         {
             if (countstop == 0)
             {
-                // countend marks the number of samples taken at the end; EyeLog writes rows up to
-                // countend - 1, so the last sample is left out of the CSV.
+                // countend marks the number of samples taken at the end; EyeLog writes that many
+                // rows.
                 countend = count;
                 CreateHeatMap();
                 read_flag = true;
@@ -268,7 +268,7 @@ public class GazeView : MonoBehaviour
 
         // Header line: screen width, screen height, sample count, 30.
         SW.WriteLine(resolution[0].ToString()+","+ resolution[1].ToString() +","+ datacount.ToString()+",30");
-        for (int i = 0; i < countend - 1; i++)
+        for (int i = 0; i < countend; i++)
         {
             SW.Write(GameTime[i].ToString("f3"));
             SW.Write(",");

@@ -212,13 +212,13 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
         gazePosX = new List<float>();
         gazePosY = new List<float>();
 
-        // Throws if the machine has no IPv4 address, which aborts the rest of Awake.
-        ipAddress = GetLocalIPAddress();
+        // A machine with no IPv4 address is only logged, so the rest of Awake still runs.
+        try { ipAddress = GetLocalIPAddress(); }
+        catch (Exception e) { Debug.Log(e.Message); }
         Debug.Log("IP : " + ipAddress);
 
-        // "hh" is the 12-hour clock, so the log file name is month, day and 12-hour time of
-        // launch.
-        start_Up_Time = DateTime.Now.ToString("MMdd_hhmmss");
+        // The log file name is month, day and 24-hour time of launch.
+        start_Up_Time = DateTime.Now.ToString("MMdd_HHmmss");
 
         Canvas_pos = Canvas.transform.position;
 
@@ -473,9 +473,9 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
     {
 
 
-        // Expected correct picks over all picks: 3 rounds of 10 with 36 picks gives 30 / 36 * 100
+        // Correct picks over all picks: 3 rounds of 10 with 36 picks gives 30 / 36 * 100
         // = 83.333 percent.
-        float Par_of_Correct_Answers = StaticVariableField_For_GazeTest.WORD_LOOPCOUNT * StaticVariableField_For_GazeTest.MAXWORDNUM / (count_list * 1f) * 100;
+        float Par_of_Correct_Answers = correct_num / (count_list * 1f) * 100;
 
         int pos_cout = Out_Time.Count;
 
@@ -612,10 +612,11 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
 
             float loopNum = StaticVariableField_For_GazeTest.MAXWORDNUM;
 
-            // A run cut off by the time limit shows only as many entries as were answered.
+            // A run cut off by the time limit shows only as many entries as were answered in
+            // this round.
             if(bothMode_bool && finish_bool)
             {
-                loopNum = correct_num;
+                loopNum = Mathf.Clamp(correct_num - StaticVariableField_For_GazeTest.MAXWORDNUM * i, 0, StaticVariableField_For_GazeTest.MAXWORDNUM);
             }
 
             for (int j = 0; j < loopNum; j++)
@@ -778,7 +779,7 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
         string _InputTime = time.ToString("N3");
 
         //正答率の計算
-        float Par_of_Correct_Answers_ = StaticVariableField_For_GazeTest.WORD_LOOPCOUNT * correct_num / (count_list * 1f) * 100;
+        float Par_of_Correct_Answers_ = correct_num / (count_list * 1f) * 100;
         string _CorrectAnswerRate = Par_of_Correct_Answers_.ToString("N3");
 
         yield return GetTotalDistance();
@@ -841,13 +842,14 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
         UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Post(URL, wwwForm);
 
 
+        yield return www.Send();
         if (www.error != null)
         {
             Debug.Log("error : " + www.error);
         }
 
-        yield return www.Send();
         Debug.Log("Sended.");
+        www.Dispose();
 
         // Expects the gaze cursor created or kept by Awake to still exist.
         GameObject.Find("GazeMouse(Clone)").GetComponent<Exe_Awake>().CheckGazeRunning();
@@ -1003,7 +1005,7 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
             string _InputTime = time.ToString("N3");
 
             //正答率の計算
-            float Par_of_Correct_Answers_ = StaticVariableField_For_GazeTest.WORD_LOOPCOUNT * correct_num / (count_list * 1f) * 100;
+            float Par_of_Correct_Answers_ = correct_num / (count_list * 1f) * 100;
             string _CorrectAnswerRate = Par_of_Correct_Answers_.ToString("N3");
 
             yield return GetTotalDistance();

@@ -125,7 +125,7 @@ public class PDFCreate : MonoBehaviour
         iTextSharp.text.Document doc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4);
 
         //FileStream
-        iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new System.IO.FileStream(path, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None));
+        iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None));
 
         doc.Open();
         doc.NewPage();
@@ -293,7 +293,7 @@ public class PDFCreate : MonoBehaviour
         iTextSharp.text.Document doc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4);
         iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, 
                                                                                             new System.IO.FileStream(path, 
-                                                                                            System.IO.FileMode.OpenOrCreate,
+                                                                                            System.IO.FileMode.Create,
                                                                                             System.IO.FileAccess.ReadWrite,
                                                                                             System.IO.FileShare.None));
 
@@ -479,6 +479,8 @@ public class PDFCreate : MonoBehaviour
         // which is set on the next line.
         yield return new WaitForEndOfFrame();
         RenderTexture.active = rt;
+        // The previous capture is already in the PDF.
+        Destroy(capturedTex);
         capturedTex = new Texture2D(width, height, TextureFormat.RGB24, false);
         capturedTex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         capturedTex.Apply();
@@ -488,6 +490,8 @@ public class PDFCreate : MonoBehaviour
 
         // Without this the camera keeps drawing into the texture instead of the screen.
         cam.targetTexture = null;
+        RenderTexture.active = null;
+        Destroy(rt);
     }
 
     private static void ShowTextAligned(PdfContentByte pdfContentByte,

@@ -84,12 +84,18 @@ public class SetSliderManager : MonoBehaviour
 
     public void InputText()
     {
-        // int.Parse throws on empty or non-numeric text.
-        if(int.Parse(setCountText.text)>maxScale)
+        int res;
+
+        // Empty or non-numeric text is left for the user to finish.
+        if(!int.TryParse(setCountText.text, out res))
+        {
+            return;
+        }
+        if(res>maxScale)
         {
             setCountText.text = maxScale.ToString();
         }
-        else if(int.Parse(setCountText.text)<minScale)
+        else if(res<minScale)
         {
             setCountText.text = minScale.ToString();
         }

@@ -221,7 +221,8 @@ namespace UnityEngine.Networking
             return new AsyncOperation();
         }
 
-
+        /// <summary>The stand-in holds nothing native to release.</summary>
+        public void Dispose() { }
     }
 }
 

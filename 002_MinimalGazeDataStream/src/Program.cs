@@ -58,9 +58,9 @@ namespace MinimalGazeDataStream
             }
             else
             {
-                // Throws on non-numeric input; a fractional value is truncated for the array size
-                // but divides the sum unchanged.
-                total = double.Parse(args[0]);
+                // Throws on non-numeric input; a fractional value is truncated, for the array size
+                // and the average alike.
+                total = (int)double.Parse(args[0]);
             }
             double[] origin_x = new double[(int)total];
             double[] origin_y = new double[(int)total];
@@ -104,14 +104,13 @@ namespace MinimalGazeDataStream
                     {
                         sum_x = 0;
                         sum_y = 0;
-                        // Samples are stored only once cnt reaches total-1, so the first total-1
-                        // gaze points are dropped and the buffer fills from that point on.
+                        // cnt modulo total turns the arrays into a ring buffer; with total =
+                        // 30 and cnt = 59, slot 29 is overwritten.
+                        origin_x[cnt % (int)total] = e.X;
+                        origin_y[cnt % (int)total] = e.Y;
+                        // The average is taken once cnt reaches total-1, when the buffer is full.
                         if (cnt >= (total-1) )
                         {
-                            // cnt modulo total turns the arrays into a ring buffer; with total =
-                            // 30 and cnt = 59, slot 29 is overwritten.
-                            origin_x[cnt % (int)total] = e.X;
-                            origin_y[cnt % (int)total] = e.Y;
                             // The whole buffer is summed on every sample, so the average covers
                             // the latest total points.
                             for (i = 0; i < total; i++)

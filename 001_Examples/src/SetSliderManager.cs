@@ -35,8 +35,8 @@ public class SetSliderManager : MonoBehaviour
     {
         StaticVariableField_For_GazeTest.WORD_LOOPCOUNT = (int)setSlider.value;
         
-        // "N0" has no decimals but adds group separators, e.g. 1200 becomes 1,200, and
-        // int.TryParse's default style rejects such text.
+        // "N0" has no decimals but adds group separators, e.g. 1200 becomes 1,200, so the
+        // text handlers parse with AllowThousands.
         setCountText.text = StaticVariableField_For_GazeTest.WORD_LOOPCOUNT.ToString("N0");
 
 
@@ -52,7 +52,7 @@ public class SetSliderManager : MonoBehaviour
         int res;
 
         // Non-numeric text leaves WORD_LOOPCOUNT unchanged and only logs.
-        if(int.TryParse(setCountText.text, out res))
+        if(int.TryParse(setCountText.text, System.Globalization.NumberStyles.Integer | System.Globalization.NumberStyles.AllowThousands, null, out res))
         {
             if(res>maxScale)
             {
@@ -87,7 +87,7 @@ public class SetSliderManager : MonoBehaviour
         int res;
 
         // Empty or non-numeric text is left for the user to finish.
-        if(!int.TryParse(setCountText.text, out res))
+        if(!int.TryParse(setCountText.text, System.Globalization.NumberStyles.Integer | System.Globalization.NumberStyles.AllowThousands, null, out res))
         {
             return;
         }

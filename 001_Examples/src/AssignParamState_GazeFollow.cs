@@ -47,8 +47,8 @@ public class AssignParamState_GazeFollow : MonoBehaviour
             }
         }
 
-        // Same weights as WGF_Pl and WGF_Pa: pl = 0.8, pa = 0.6 gives 40 + 30 = 70.
-        float t = pl * 50.0f + pa * 50.0f;
+        // pl = 0.8, pa = 0.6 gives 40 + 30 = 70.
+        float t = pl * StaticVariableField_For_GazeTest.WGF_Pl + pa * StaticVariableField_For_GazeTest.WGF_Pa;
         scoreText.text = "スコア : " + t.ToString("N2");
         StaticVariableField_For_GazeTest.TotalScore_Following = t;
 

@@ -768,7 +768,7 @@ public class Calculation : MonoBehaviour
     {
         // The reference clear time allows 1.2 s per target. For example, 15 targets give 18 s, and
         // a 24 s run scores 18 / 24 = 0.75.
-        float minClearTime = (1.2f) * StaticVariableField_For_GazeTest.TOTALOBJECTNUM;
+        float minClearTime = StaticVariableField_For_GazeTest.MAXTIME * StaticVariableField_For_GazeTest.TOTALOBJECTNUM;
         float pt = (minClearTime / StaticVariableField_For_GazeTest.GameTime * CORRECTIONVALUE_PT) * 1;
         if (pt >= 1)
         {
@@ -1020,15 +1020,15 @@ public class Calculation : MonoBehaviour
                 writer.WriteLine(weightsName[i]);
             }
         }
-        writer.Write(25f.ToString("N1"));
+        writer.Write(StaticVariableField_For_GazeTest.W_Pl.ToString("N1"));
         writer.Write(",");
-        writer.Write(25f.ToString("N1"));
+        writer.Write(StaticVariableField_For_GazeTest.W_Ps.ToString("N1"));
         writer.Write(",");
-        writer.Write(25f.ToString("N1"));
+        writer.Write(StaticVariableField_For_GazeTest.W_Pa.ToString("N1"));
         writer.Write(",");
-        writer.Write(10f.ToString("N1"));
+        writer.Write(StaticVariableField_For_GazeTest.W_Pt.ToString("N1"));
         writer.Write(",");
-        writer.WriteLine(15f.ToString("N1"));
+        writer.WriteLine(StaticVariableField_For_GazeTest.W_Pd.ToString("N1"));
 
         writer.WriteLine("Skills");
         for (int i = 0; i < skillsName.Length; i++)
@@ -1072,22 +1072,21 @@ public class Calculation : MonoBehaviour
         writer.Write(",");
         writer.WriteLine("ObjectSize[px]");
 
-        // These weights (25, 25, 25, 10, 15) add up to 100, so TotalScore ranges from 0 to 100
-        // when each score is in [0, 1]. They must stay in sync with the Weights row above and with
-        // SendToServer.
-        writer.Write((StaticVariableField_For_GazeTest.Pl * 25f).ToString("N2"));
+        // The weights (25, 25, 25, 10, 15) add up to 100, so TotalScore ranges from 0 to 100 when
+        // each score is in [0, 1].
+        writer.Write((StaticVariableField_For_GazeTest.Pl * StaticVariableField_For_GazeTest.W_Pl).ToString("N2"));
         writer.Write(",");
-        writer.Write((StaticVariableField_For_GazeTest.Ps * 25f).ToString("N2"));
+        writer.Write((StaticVariableField_For_GazeTest.Ps * StaticVariableField_For_GazeTest.W_Ps).ToString("N2"));
         writer.Write(",");
-        writer.Write((StaticVariableField_For_GazeTest.Pa * 25f).ToString("N2"));
+        writer.Write((StaticVariableField_For_GazeTest.Pa * StaticVariableField_For_GazeTest.W_Pa).ToString("N2"));
         writer.Write(",");
-        writer.Write((StaticVariableField_For_GazeTest.Pt * 10f).ToString("N2"));
+        writer.Write((StaticVariableField_For_GazeTest.Pt * StaticVariableField_For_GazeTest.W_Pt).ToString("N2"));
         writer.Write(",");
-        writer.Write((StaticVariableField_For_GazeTest.Pd * 15f).ToString("N2"));
+        writer.Write((StaticVariableField_For_GazeTest.Pd * StaticVariableField_For_GazeTest.W_Pd).ToString("N2"));
         writer.Write(",");
-        writer.Write((StaticVariableField_For_GazeTest.Pl * 25f + StaticVariableField_For_GazeTest.Ps * 25f
-            + StaticVariableField_For_GazeTest.Pa * 25f + StaticVariableField_For_GazeTest.Pt * 10f
-            + StaticVariableField_For_GazeTest.Pd * 15f).ToString("N2"));
+        writer.Write((StaticVariableField_For_GazeTest.Pl * StaticVariableField_For_GazeTest.W_Pl + StaticVariableField_For_GazeTest.Ps * StaticVariableField_For_GazeTest.W_Ps
+            + StaticVariableField_For_GazeTest.Pa * StaticVariableField_For_GazeTest.W_Pa + StaticVariableField_For_GazeTest.Pt * StaticVariableField_For_GazeTest.W_Pt
+            + StaticVariableField_For_GazeTest.Pd * StaticVariableField_For_GazeTest.W_Pd).ToString("N2"));
         writer.Write(",");
         // Pd * totalDistance reproduces minDistance whenever Pd was not capped at 1. Likewise, Pt
         // * GameTime reproduces minClearTime.
@@ -1256,9 +1255,9 @@ public class Calculation : MonoBehaviour
         string pd = StaticVariableField_For_GazeTest.Pd.ToString("N3");
         // This uses the same weighting as the CSV TotalScore column. For example, all five scores
         // at 1 give 100.000.
-        string totalScore = (StaticVariableField_For_GazeTest.Pl * 25f + StaticVariableField_For_GazeTest.Ps * 25f
-            + StaticVariableField_For_GazeTest.Pa * 25f + StaticVariableField_For_GazeTest.Pt * 10f
-            + StaticVariableField_For_GazeTest.Pd * 15f).ToString("N3");
+        string totalScore = (StaticVariableField_For_GazeTest.Pl * StaticVariableField_For_GazeTest.W_Pl + StaticVariableField_For_GazeTest.Ps * StaticVariableField_For_GazeTest.W_Ps
+            + StaticVariableField_For_GazeTest.Pa * StaticVariableField_For_GazeTest.W_Pa + StaticVariableField_For_GazeTest.Pt * StaticVariableField_For_GazeTest.W_Pt
+            + StaticVariableField_For_GazeTest.Pd * StaticVariableField_For_GazeTest.W_Pd).ToString("N3");
         string objectNum = StaticVariableField_For_GazeTest.TOTALOBJECTNUM.ToString();
 
         dic.Add("Date", date);
@@ -1403,9 +1402,9 @@ public class Calculation : MonoBehaviour
         writer.Write(",");
         writer.WriteLine("Accuracy");
 
-        writer.Write(50f.ToString("N1"));
+        writer.Write(StaticVariableField_For_GazeTest.WGF_Pl.ToString("N1"));
         writer.Write(",");
-        writer.WriteLine(50f.ToString("N1"));
+        writer.WriteLine(StaticVariableField_For_GazeTest.WGF_Pa.ToString("N1"));
 
         writer.WriteLine(string.Empty);
 
@@ -1428,11 +1427,11 @@ public class Calculation : MonoBehaviour
         writer.Write(",");
         writer.WriteLine("TotalScore");
 
-        writer.Write((pl_GazeFollow_flo * 50f).ToString("N1"));
+        writer.Write((pl_GazeFollow_flo * StaticVariableField_For_GazeTest.WGF_Pl).ToString("N1"));
         writer.Write(",");
-        writer.Write((pa_GazeFollow_flo * 50f).ToString("N1"));
+        writer.Write((pa_GazeFollow_flo * StaticVariableField_For_GazeTest.WGF_Pa).ToString("N1"));
         writer.Write(",");
-        float value = pl_GazeFollow_flo * 50f + pa_GazeFollow_flo * 50f;
+        float value = pl_GazeFollow_flo * StaticVariableField_For_GazeTest.WGF_Pl + pa_GazeFollow_flo * StaticVariableField_For_GazeTest.WGF_Pa;
         writer.WriteLine(value.ToString("N1"));
 
         writer.WriteLine(string.Empty);
@@ -1678,7 +1677,6 @@ public class Calculation : MonoBehaviour
     {
         Vector3[] LocusPos = new Vector3[2];
         float rot_flo = 90;
-        float rad_flo = 0.017453292f;
         float rotX_flo = 0;
         float rotY_flo = 0;
         // The moving objects are spread evenly around the circle. For example, 8 objects give 45°
@@ -1702,11 +1700,10 @@ public class Calculation : MonoBehaviour
             int rot = (int)(onePiece * i);
             Debug.Log("rot : " + rot.ToString());
 
-            // Adding 90° places slot 0 at the top. Degrees are converted to radians by the
-            // constant pi/180, and the label sits on a circle of radius 85.8.
+            // Adding 90° places slot 0 at the top, and the label sits on a circle of radius 85.8.
             rot_flo = 90 + rot;
-            rotX_flo = Mathf.Cos(rot_flo * rad_flo);
-            rotY_flo = Mathf.Sin(rot_flo * rad_flo);
+            rotX_flo = Mathf.Cos(rot_flo * Mathf.Deg2Rad);
+            rotY_flo = Mathf.Sin(rot_flo * Mathf.Deg2Rad);
 
             gazeFollowLocusImage.transform.localEulerAngles = new Vector3(0, 0, rot);
             numOfGazeFollowLocusImage.transform.localPosition = new Vector3(85.8f * rotX_flo, 85.8f * rotY_flo, 0);

@@ -20,7 +20,7 @@ public class CountDownScript : MonoBehaviour
     {
         // Counting down from 5.5 and stopping below 0.6 shows 5, 4, 3, 2, 1, each for about one
         // second.
-        gameStartTime = 5.5f;
+        gameStartTime = StaticVariableField_For_GazeTest.COUNTDOWNTIME;
         ram = 0;
 
     }

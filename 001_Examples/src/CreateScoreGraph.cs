@@ -230,10 +230,10 @@ public class CreateScoreGraph : MonoBehaviour
             for (int i = 0; i <= VALUE_1; i++) { numOfPeopleText.text += (VALUE_4 - i * VALUE_4 / VALUE_1).ToString() + "\n"; }
             scaleRatio = 5.0f;
         }
-        else if (maxDistribution <= MAXVALUE)
+        else if (maxDistribution <= VALUE_5)
         {
             // Counts above 200 match no branch, so the ratio stays at 1.
-            for (int i = 0; i <= VALUE_1; i++) { numOfPeopleText.text += (MAXVALUE - i * MAXVALUE / VALUE_1).ToString() + "\n"; }
+            for (int i = 0; i <= VALUE_1; i++) { numOfPeopleText.text += (VALUE_5 - i * VALUE_5 / VALUE_1).ToString() + "\n"; }
             scaleRatio = 10.0f;
         }
         else if (maxDistribution <= VALUE_6)

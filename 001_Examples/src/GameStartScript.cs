@@ -44,7 +44,7 @@ public class GameStartScript : MonoBehaviour
     void Start()
     {
         
-        gameStartTime = 5.5f;
+        gameStartTime = StaticVariableField_For_GazeTest.COUNTDOWNTIME;
         countFinish_bool = false;
 
         // A GameObject compares to false when it is null, so the helper object is only created if
@@ -131,7 +131,7 @@ public class GameStartScript : MonoBehaviour
     {
         ram = 0.0f;
         countFinish_bool = false;
-        gameStartTime = 5.5f;
+        gameStartTime = StaticVariableField_For_GazeTest.COUNTDOWNTIME;
     }
 
     public void ClickedAgreeBtn()

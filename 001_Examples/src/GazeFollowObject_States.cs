@@ -88,7 +88,7 @@ public class GazeFollowObject_States : MonoBehaviour, IPointerEnterHandler, IPoi
         // The angle is truncated to a whole number before it is sent with the data.
         sendRot_int = (int)rot;
         // Degrees to radians, so rot = 90 gives direction (-1, 0, 0).
-        rad = 0.017453292f;
+        rad = Mathf.Deg2Rad;
         rectTransform = GetComponent<RectTransform>();
         transform.eulerAngles = new Vector3(0, 0, rot);
         directionOfTravel_vec3 = new Vector3(-Mathf.Sin(rad * rot), Mathf.Cos(rad * rot), 0); // ラジアン角だから変換してね

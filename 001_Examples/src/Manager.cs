@@ -653,18 +653,19 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
                     posX2 += POSX_BUFF;
                 }
 
-                // Indexes rounds in steps of 10 into the cumulative answer and answer_time lists.
-                wordText.text = answer[j + (10 * i)] + "";
+                // Indexes rounds in steps of MAXWORDNUM into the cumulative answer and answer_time
+                // lists.
+                wordText.text = answer[j + (StaticVariableField_For_GazeTest.MAXWORDNUM * i)] + "";
 
                 if (i == 0 && j == 0)
                 {
-                    time = answer_time[j + (10 * i)];
+                    time = answer_time[j + (StaticVariableField_For_GazeTest.MAXWORDNUM * i)];
                 }
                 else
                 {
                     // Per-pick time is the gap between cumulative times: 1.20 then 2.00 shows 1.20
                     // and 0.80.
-                    time = answer_time[j + (10 * i)] - answer_time[j - 1 + (10 * i)];
+                    time = answer_time[j + (StaticVariableField_For_GazeTest.MAXWORDNUM * i)] - answer_time[j - 1 + (StaticVariableField_For_GazeTest.MAXWORDNUM * i)];
                 }
 
                 timeText.text = time.ToString("N2");
@@ -752,10 +753,10 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
         string Pd_6Panels = StaticVariableField_For_GazeTest.Pd_6Panels.ToString("N3");
 
         //迷路のTotalScore
-        string TotalScore = (StaticVariableField_For_GazeTest.Pl * 25 + StaticVariableField_For_GazeTest.Ps * 25 + StaticVariableField_For_GazeTest.Pa * 25 + StaticVariableField_For_GazeTest.Pt * 10 + StaticVariableField_For_GazeTest.Pd * 15).ToString("N3");
+        string TotalScore = (StaticVariableField_For_GazeTest.Pl * StaticVariableField_For_GazeTest.W_Pl + StaticVariableField_For_GazeTest.Ps * StaticVariableField_For_GazeTest.W_Ps + StaticVariableField_For_GazeTest.Pa * StaticVariableField_For_GazeTest.W_Pa + StaticVariableField_For_GazeTest.Pt * StaticVariableField_For_GazeTest.W_Pt + StaticVariableField_For_GazeTest.Pd * StaticVariableField_For_GazeTest.W_Pd).ToString("N3");
 
         //迷路の6パネルのTotalScore
-        string TotalScore_6Panels = (StaticVariableField_For_GazeTest.Pl_6Panels * 25 + StaticVariableField_For_GazeTest.Ps_6Panels * 25 + StaticVariableField_For_GazeTest.Pa_6Panels * 25 + StaticVariableField_For_GazeTest.Pt_6Panels * 10 + StaticVariableField_For_GazeTest.Pd_6Panels * 15).ToString("N3");
+        string TotalScore_6Panels = (StaticVariableField_For_GazeTest.Pl_6Panels * StaticVariableField_For_GazeTest.W_Pl + StaticVariableField_For_GazeTest.Ps_6Panels * StaticVariableField_For_GazeTest.W_Ps + StaticVariableField_For_GazeTest.Pa_6Panels * StaticVariableField_For_GazeTest.W_Pa + StaticVariableField_For_GazeTest.Pt_6Panels * StaticVariableField_For_GazeTest.W_Pt + StaticVariableField_For_GazeTest.Pd_6Panels * StaticVariableField_For_GazeTest.W_Pd).ToString("N3");
 
         //迷路の6パネルのオブジェクトの個数を記録
         string _objectNum_6Panels = "6";
@@ -769,7 +770,7 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
         string _Pa_GF = StaticVariableField_For_GazeTest.GF_Pa.ToString("N3");
 
         //液面追随のTotalScore
-        string _TotalScore_GF = (StaticVariableField_For_GazeTest.GF_Pl * 50 + StaticVariableField_For_GazeTest.GF_Pa * 50).ToString("N3");
+        string _TotalScore_GF = (StaticVariableField_For_GazeTest.GF_Pl * StaticVariableField_For_GazeTest.WGF_Pl + StaticVariableField_For_GazeTest.GF_Pa * StaticVariableField_For_GazeTest.WGF_Pa).ToString("N3");
 
         //液面追随のオブジェクトの個数を記録
         string _objectNum_GF = (StaticVariableField_For_GazeTest.TOTALOBJECTNUM_FOLLOWING).ToString();
@@ -795,7 +796,7 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
 
         // Six-panel results on the first line, full results on the second; each score is shown
         // times 100 as a percentage, then the weighted total.
-        testResultText.text = ((StaticVariableField_For_GazeTest.Pl_6Panels) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Ps_6Panels) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pa_6Panels) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pt_6Panels) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pd_6Panels) * 100).ToString("N2") + "%　" + (StaticVariableField_For_GazeTest.Pl_6Panels * 25 + StaticVariableField_For_GazeTest.Ps_6Panels * 25 + StaticVariableField_For_GazeTest.Pa_6Panels * 25 + StaticVariableField_For_GazeTest.Pt_6Panels * 10 + StaticVariableField_For_GazeTest.Pd_6Panels * 15).ToString("N2") + "\n\n" + ((StaticVariableField_For_GazeTest.Pl) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Ps) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pa) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pt) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pd) * 100).ToString("N2") + "%　" + (StaticVariableField_For_GazeTest.Pl * 25 + StaticVariableField_For_GazeTest.Ps * 25 + StaticVariableField_For_GazeTest.Pa * 25 + StaticVariableField_For_GazeTest.Pt * 10 + StaticVariableField_For_GazeTest.Pd * 15).ToString("N2") + "\n\n";
+        testResultText.text = ((StaticVariableField_For_GazeTest.Pl_6Panels) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Ps_6Panels) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pa_6Panels) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pt_6Panels) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pd_6Panels) * 100).ToString("N2") + "%　" + (StaticVariableField_For_GazeTest.Pl_6Panels * StaticVariableField_For_GazeTest.W_Pl + StaticVariableField_For_GazeTest.Ps_6Panels * StaticVariableField_For_GazeTest.W_Ps + StaticVariableField_For_GazeTest.Pa_6Panels * StaticVariableField_For_GazeTest.W_Pa + StaticVariableField_For_GazeTest.Pt_6Panels * StaticVariableField_For_GazeTest.W_Pt + StaticVariableField_For_GazeTest.Pd_6Panels * StaticVariableField_For_GazeTest.W_Pd).ToString("N2") + "\n\n" + ((StaticVariableField_For_GazeTest.Pl) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Ps) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pa) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pt) * 100).ToString("N2") + "%　" + ((StaticVariableField_For_GazeTest.Pd) * 100).ToString("N2") + "%　" + (StaticVariableField_For_GazeTest.Pl * StaticVariableField_For_GazeTest.W_Pl + StaticVariableField_For_GazeTest.Ps * StaticVariableField_For_GazeTest.W_Ps + StaticVariableField_For_GazeTest.Pa * StaticVariableField_For_GazeTest.W_Pa + StaticVariableField_For_GazeTest.Pt * StaticVariableField_For_GazeTest.W_Pt + StaticVariableField_For_GazeTest.Pd * StaticVariableField_For_GazeTest.W_Pd).ToString("N2") + "\n\n";
         testResultTimeText.text = time.ToString("N2") + "秒";
 
 
@@ -978,10 +979,10 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
             string Pd_6Panels = StaticVariableField_For_GazeTest.Pd_6Panels.ToString("N3");
 
             //迷路のTotalScore
-            string TotalScore = (StaticVariableField_For_GazeTest.Pl * 25 + StaticVariableField_For_GazeTest.Ps * 25 + StaticVariableField_For_GazeTest.Pa * 25 + StaticVariableField_For_GazeTest.Pt * 10 + StaticVariableField_For_GazeTest.Pd * 15).ToString("N3");
+            string TotalScore = (StaticVariableField_For_GazeTest.Pl * StaticVariableField_For_GazeTest.W_Pl + StaticVariableField_For_GazeTest.Ps * StaticVariableField_For_GazeTest.W_Ps + StaticVariableField_For_GazeTest.Pa * StaticVariableField_For_GazeTest.W_Pa + StaticVariableField_For_GazeTest.Pt * StaticVariableField_For_GazeTest.W_Pt + StaticVariableField_For_GazeTest.Pd * StaticVariableField_For_GazeTest.W_Pd).ToString("N3");
 
             //迷路の6パネルのTotalScore
-            string TotalScore_6Panels = (StaticVariableField_For_GazeTest.Pl_6Panels * 25 + StaticVariableField_For_GazeTest.Ps_6Panels * 25 + StaticVariableField_For_GazeTest.Pa_6Panels * 25 + StaticVariableField_For_GazeTest.Pt_6Panels * 10 + StaticVariableField_For_GazeTest.Pd_6Panels * 15).ToString("N3");
+            string TotalScore_6Panels = (StaticVariableField_For_GazeTest.Pl_6Panels * StaticVariableField_For_GazeTest.W_Pl + StaticVariableField_For_GazeTest.Ps_6Panels * StaticVariableField_For_GazeTest.W_Ps + StaticVariableField_For_GazeTest.Pa_6Panels * StaticVariableField_For_GazeTest.W_Pa + StaticVariableField_For_GazeTest.Pt_6Panels * StaticVariableField_For_GazeTest.W_Pt + StaticVariableField_For_GazeTest.Pd_6Panels * StaticVariableField_For_GazeTest.W_Pd).ToString("N3");
 
             //迷路の6パネルのオブジェクトの個数を記録
             string _objectNum_6Panels = "6";
@@ -995,7 +996,7 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
             string _Pa_GF = StaticVariableField_For_GazeTest.GF_Pa.ToString("N3");
 
             //液面追随のTotalScore
-            string _TotalScore_GF = (StaticVariableField_For_GazeTest.GF_Pl * 50 + StaticVariableField_For_GazeTest.GF_Pa * 50).ToString("N3");
+            string _TotalScore_GF = (StaticVariableField_For_GazeTest.GF_Pl * StaticVariableField_For_GazeTest.WGF_Pl + StaticVariableField_For_GazeTest.GF_Pa * StaticVariableField_For_GazeTest.WGF_Pa).ToString("N3");
 
             //液面追随のオブジェクトの個数を記録
             string _objectNum_GF = (StaticVariableField_For_GazeTest.TOTALOBJECTNUM_FOLLOWING).ToString();

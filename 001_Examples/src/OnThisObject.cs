@@ -116,7 +116,7 @@ public class OnThisObject : MonoBehaviour
                 Vector3 rotNow = transform.eulerAngles;
 
                 // Samples start after 0.2 s of hover.
-                if (time >= 0.2f)
+                if (time >= StaticVariableField_For_GazeTest.STARTTIME)
                 {
 
                     eyeX.Add(Input.mousePosition.x);
@@ -134,7 +134,7 @@ public class OnThisObject : MonoBehaviour
 
                     // The circle shrinks linearly from full size at 0.2 s to zero at 1.2 s, for
                     // example half size at 0.7 s.
-                    circleScale = gazeCircleScale.x - ((time - 0.2f) * gazeCircleScale.x);
+                    circleScale = gazeCircleScale.x - ((time - StaticVariableField_For_GazeTest.STARTTIME) * gazeCircleScale.x);
                     gazeCircle.transform.localScale = new Vector3(circleScale, circleScale);
 
 
@@ -147,7 +147,7 @@ public class OnThisObject : MonoBehaviour
 
                     // At 1.2 s the target counts; with the animation flag on, Count is left to the
                     // animation and the collider is disabled so the target cannot trigger again.
-                    if (time >= 1.2f)
+                    if (time >= StaticVariableField_For_GazeTest.MAXTIME)
                     {
                         //エフェクト生成を時間内に見ていたら、カウント数を増やし、エフェクトを生成し、オブジェクトを消去
 

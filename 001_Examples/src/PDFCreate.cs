@@ -205,11 +205,10 @@ public class PDFCreate : MonoBehaviour
 
             float TotalScore = UnityEngine.Random.Range(-1f, 1f) * 100;
             ShowTextAligned(pdfContentByte, 10, 680 - j * 20, "Object" + (j + 1).ToString());
-            // Alignment 2 is ALIGN_RIGHT, so the per-object values line up on their right edge at
-            // x 136, 236 and 336.
-            ShowTextAligned(pdfContentByte, 136, 680 - j * 20, (lList[j] * 100).ToString("N1"),2);
-            ShowTextAligned(pdfContentByte, 236, 680 - j * 20, (sList[j] * 100).ToString("N1"),2);
-            ShowTextAligned(pdfContentByte, 336, 680 - j * 20, (aList[j] * 100).ToString("N1"),2);
+            // The per-object values line up on their right edge at x 136, 236 and 336.
+            ShowTextAligned(pdfContentByte, 136, 680 - j * 20, (lList[j] * 100).ToString("N1"), PdfContentByte.ALIGN_RIGHT);
+            ShowTextAligned(pdfContentByte, 236, 680 - j * 20, (sList[j] * 100).ToString("N1"), PdfContentByte.ALIGN_RIGHT);
+            ShowTextAligned(pdfContentByte, 336, 680 - j * 20, (aList[j] * 100).ToString("N1"), PdfContentByte.ALIGN_RIGHT);
 
             f_l += Mathf.Abs(lList[j])*100;
             f_s += (sList[j]*100);
@@ -360,8 +359,8 @@ public class PDFCreate : MonoBehaviour
 
             float TotalScore = UnityEngine.Random.Range(-1f, 1f) * 100;
             ShowTextAligned(pdfContentByte, 10, 680 - j * 20, "Object" + (j + 1).ToString());
-            ShowTextAligned(pdfContentByte, 136, 680 - j * 20, (gf_lList[j] * 100).ToString("N1"), 2);
-            ShowTextAligned(pdfContentByte, 236, 680 - j * 20, (gf_aList[j] * 100).ToString("N1"), 2);
+            ShowTextAligned(pdfContentByte, 136, 680 - j * 20, (gf_lList[j] * 100).ToString("N1"), PdfContentByte.ALIGN_RIGHT);
+            ShowTextAligned(pdfContentByte, 236, 680 - j * 20, (gf_aList[j] * 100).ToString("N1"), PdfContentByte.ALIGN_RIGHT);
 
 
             f_l += Mathf.Abs(gf_lList[j]) * 100;

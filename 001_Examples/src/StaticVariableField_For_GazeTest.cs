@@ -112,8 +112,7 @@ public class StaticVariableField_For_GazeTest : MonoBehaviour
         W_Pd = 15.0f, 
         W_Pt = 10.0f;
     /// <summary>
-    /// Following score weights, 50 + 50 = 100; AssignParamState_GazeFollow uses the same numbers as
-    /// literals.
+    /// Following score weights, 50 + 50 = 100.
     /// </summary>
     public const float 
         WGF_Pl = 50.0f, 

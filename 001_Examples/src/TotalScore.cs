@@ -50,14 +50,13 @@ public class TotalScore : MonoBehaviour
                         && StaticVariableField_For_GazeTest.Pd != 0 && StaticVariableField_For_GazeTest.FadeEnabled
                         && calc == false)
                     {
-                        // Same weights as W_Pl to W_Pt. Example: every indicator at 0.5 gives
-                        // 12.5+12.5+12.5+5+7.5 = 50.
+                        // Example: every indicator at 0.5 gives 12.5+12.5+12.5+5+7.5 = 50.
                         StaticVariableField_For_GazeTest.TotalScore =
-                            StaticVariableField_For_GazeTest.Pl * 25.0f +
-                            StaticVariableField_For_GazeTest.Ps * 25.0f +
-                            StaticVariableField_For_GazeTest.Pa * 25.0f +
-                            StaticVariableField_For_GazeTest.Pt * 10.0f +
-                            StaticVariableField_For_GazeTest.Pd * 15.0f;
+                            StaticVariableField_For_GazeTest.Pl * StaticVariableField_For_GazeTest.W_Pl +
+                            StaticVariableField_For_GazeTest.Ps * StaticVariableField_For_GazeTest.W_Ps +
+                            StaticVariableField_For_GazeTest.Pa * StaticVariableField_For_GazeTest.W_Pa +
+                            StaticVariableField_For_GazeTest.Pt * StaticVariableField_For_GazeTest.W_Pt +
+                            StaticVariableField_For_GazeTest.Pd * StaticVariableField_For_GazeTest.W_Pd;
 
                         TM_scoreText_1.text = "スコア : 0.00";
                         TM_scoreText_2.text = "スコア : " + StaticVariableField_For_GazeTest.TotalScore.ToString("N2");
@@ -109,11 +108,11 @@ public class TotalScore : MonoBehaviour
                         if (calc == false)
                         {
                             StaticVariableField_For_GazeTest.TotalScore =
-                                StaticVariableField_For_GazeTest.Pl * 25.0f +
-                                StaticVariableField_For_GazeTest.Ps * 25.0f +
-                                StaticVariableField_For_GazeTest.Pa * 25.0f +
-                                StaticVariableField_For_GazeTest.Pt * 10.0f +
-                                StaticVariableField_For_GazeTest.Pd * 15.0f;
+                                StaticVariableField_For_GazeTest.Pl * StaticVariableField_For_GazeTest.W_Pl +
+                                StaticVariableField_For_GazeTest.Ps * StaticVariableField_For_GazeTest.W_Ps +
+                                StaticVariableField_For_GazeTest.Pa * StaticVariableField_For_GazeTest.W_Pa +
+                                StaticVariableField_For_GazeTest.Pt * StaticVariableField_For_GazeTest.W_Pt +
+                                StaticVariableField_For_GazeTest.Pd * StaticVariableField_For_GazeTest.W_Pd;
 
                             TM_scoreText_1.text = "スコア : 0.00";
                             TM_scoreText_2.text = "スコア : " + StaticVariableField_For_GazeTest.TotalScore.ToString("N2");

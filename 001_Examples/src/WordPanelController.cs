@@ -50,7 +50,7 @@ public class WordPanelController : MonoBehaviour, IPointerEnterHandler, IPointer
         {
             time += Time.deltaTime;
             // Nothing is shown for the first 0.2 s of hover.
-            if (time >= 0.2f)
+            if (time >= StaticVariableField_For_GazeTest.STARTTIME)
             {
                 
                 if (!gazeCircle.enabled)
@@ -60,10 +60,10 @@ public class WordPanelController : MonoBehaviour, IPointerEnterHandler, IPointer
                 
                 // Shrinks linearly from full size at 0.2 s to zero at 1.2 s. With a base scale of
                 // 1, a time of 0.7 gives 0.5.
-                circleScale = gazeCircleScale.x - (time - 0.2f) * gazeCircleScale.x;
+                circleScale = gazeCircleScale.x - (time - StaticVariableField_For_GazeTest.STARTTIME) * gazeCircleScale.x;
                 gazeCircle.transform.localScale = new Vector3(circleScale, circleScale);
                 
-                if (time >= 1.2f)
+                if (time >= StaticVariableField_For_GazeTest.MAXTIME)
                 {
                     anim.SetTrigger("Pressed");
                     Manager.Input_list.Add(thisWord);

@@ -36,8 +36,6 @@ public class AssignParamState : MonoBehaviour
         orderOfGaze_txt = new List<Text>();
 
         regressionLineImagePos = RegressionLineImage.transform.localPosition;
-
-        Transform parentTransform = orderOfGazeParent.GetComponentInChildren<Transform>();
     }
 
     // Update is called once per frame

@@ -646,7 +646,7 @@ public class Calculation : MonoBehaviour
             // Stability is 1 when the spread Sd is 0, 0 when Sd equals the object's radius, and
             // negative beyond that, with no lower clamp. For example, a radius of 50 with Sd 20
             // gives (50 - 20) / 50 = 0.6.
-            sList.Add(((float)(objectSize_Half - Sd) / objectSize_Half) * CORRECTIONVALUE_PS);
+            sList.Add(((objectSize_Half - Sd) / objectSize_Half) * CORRECTIONVALUE_PS);
 
         }
         // 求めた安定性の評価値の合計値を求める（総和）
@@ -746,7 +746,7 @@ public class Calculation : MonoBehaviour
         minDistance += distance;
 
         // 最短距離を総注視移動距離で割った割合をパフォーマンスにする
-        float pd = ((minDistance / (float)totalDistance * CORRECTIONVALUE_PD)) * 1;
+        float pd = ((minDistance / totalDistance * CORRECTIONVALUE_PD)) * 1;
         if (pd >= 1)
         {
             pd = 1;
@@ -837,19 +837,15 @@ public class Calculation : MonoBehaviour
         // Half the canvas size converts the bottom-left screen origin to the canvas's centred
         // local coordinates.
         Vector2 winSize = GazeTraceCanvas.GetComponent<RectTransform>().sizeDelta / 2;
-        float s;
         float default_size;
 
         float width = Screen.width;
-        float hight = Screen.height;
 
         // The marker scale is proportional to screen width, using 920 px as the reference width.
         // For example, a 1840 px screen gives 1.6.
         default_size = width / 920f * 0.8f;
 
         Debug.Log("DefaultSize : " + default_size.ToString());
-
-        s = (float)default_size;
 
         // オブジェクトごとに入手
         for (int i = 0; i < StaticVariableField_For_GazeTest.TOTALOBJECTNUM; i++)
@@ -864,7 +860,7 @@ public class Calculation : MonoBehaviour
             float f;
             // The ring is larger for a less stable gaze. sList = 1 gives size 0, and sList = 0
             // gives 1.5 times default_size.
-            f = ((1.5f - ((float)sList[i]) * 1.5f)) * default_size;
+            f = ((1.5f - sList[i] * 1.5f)) * default_size;
 
             stabilityObj.transform.parent = GazeTraceCanvas.transform;
             stabilityObj.transform.localScale = new Vector3(f, f, f);
@@ -1675,7 +1671,6 @@ public class Calculation : MonoBehaviour
 
     IEnumerator CreateGazeFollowObjectLocus()
     {
-        Vector3[] LocusPos = new Vector3[2];
         float rot_flo = 90;
         float rotX_flo = 0;
         float rotY_flo = 0;

@@ -338,13 +338,13 @@ public class CreateTarget : MonoBehaviour
     //追従動作用のターゲットオブジェクト生成方法
     public void CreatedStartTargetObject_GazeFollowing()
     {
-        stageObj = (GameObject)Instantiate(GazeFollowingStage_obj, Vector3.zero, Quaternion.identity);
+        stageObj = Instantiate(GazeFollowingStage_obj, Vector3.zero, Quaternion.identity);
         stageObj.transform.parent = GazeFollowingStageParentObject_obj.transform;
         stageObj.transform.localPosition = new Vector3(0f, 0f, 0f);
         stageObj.transform.SetAsFirstSibling();
         stageObj.transform.localScale = Vector3.one;
 
-        stageLeafObj = (GameObject)Instantiate(GazeFollowingStageLeaf_obj, Vector3.zero, Quaternion.identity);
+        stageLeafObj = Instantiate(GazeFollowingStageLeaf_obj, Vector3.zero, Quaternion.identity);
         stageLeafObj.transform.parent = GazeFollowingStageParentObject_obj.transform;
         stageLeafObj.transform.localPosition = new Vector3(0f, 0f, 0f);
         // Sibling index 16 places the leaf above the stage and any siblings before that index. If
@@ -372,7 +372,7 @@ public class CreateTarget : MonoBehaviour
         {
             //オブジェクト生成と設定
 
-            var TraceObj = (GameObject)Instantiate(gazeFollowTraceImage_obj, Vector3.zero, Quaternion.identity);
+            var TraceObj = Instantiate(gazeFollowTraceImage_obj, Vector3.zero, Quaternion.identity);
             TraceObj.transform.parent = GazeFollowingStageResultParentObject_obj.transform;
             TraceObj.transform.localPosition = new Vector3(0f, 0f, 0f);
             TraceObj.transform.localScale = Vector3.one;
@@ -383,13 +383,13 @@ public class CreateTarget : MonoBehaviour
 
         }
 
-        stageObj = (GameObject)Instantiate(GazeFollowingStage_obj, Vector3.zero, Quaternion.identity);
+        stageObj = Instantiate(GazeFollowingStage_obj, Vector3.zero, Quaternion.identity);
         stageObj.transform.parent = GazeFollowingStageResultParentObject_obj.transform;
         stageObj.transform.localPosition = new Vector3(0f, 0f, 0f);
         stageObj.transform.SetAsFirstSibling();
         stageObj.transform.localScale = Vector3.one;
 
-        stageLeafObj = (GameObject)Instantiate(GazeFollowingStageLeaf_obj, Vector3.zero, Quaternion.identity);
+        stageLeafObj = Instantiate(GazeFollowingStageLeaf_obj, Vector3.zero, Quaternion.identity);
         stageLeafObj.transform.parent = GazeFollowingStageResultParentObject_obj.transform;
         stageLeafObj.transform.localPosition = new Vector3(0f, 0f, 0f);
         stageLeafObj.transform.SetAsLastSibling();
@@ -400,7 +400,7 @@ public class CreateTarget : MonoBehaviour
 
         // This clones the whole results canvas, traces included, for the PDF camera. It is
         // rendered in camera space on layer 11 at distance 36, just behind the panels at z 35.
-        GameObject PDFCanvasObj = (GameObject)Instantiate(GazeFollowingStageResultParentObject_obj, Vector3.zero, Quaternion.identity);
+        GameObject PDFCanvasObj = Instantiate(GazeFollowingStageResultParentObject_obj, Vector3.zero, Quaternion.identity);
         PDFCanvasObj.GetComponent<Canvas>().enabled = true;
         PDFCanvasObj.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
         PDFCanvasObj.GetComponent<Canvas>().worldCamera = pdfforHeatMapCamera;
@@ -416,6 +416,5 @@ public class CreateTarget : MonoBehaviour
                 child.transform.localPosition = Vector3.zero;
             }
         }
-        CanvasScaler cs = PDFCanvasObj.GetComponent<CanvasScaler>();
     }
 }

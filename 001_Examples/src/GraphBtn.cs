@@ -304,13 +304,11 @@ public class GraphBtn : MonoBehaviour {
     public void ClickedLineToggle()
     {
         // Flips lineImage visibility and plays the select sound.
-        bool disable = true;
-        bool nowBool = lineImage.enabled;
-        if (nowBool == false)
+        if (lineImage.enabled == false)
         {
             lineImage.enabled = true;
         }
-        else if(nowBool == disable)
+        else
         {
             lineImage.enabled = false;
         }

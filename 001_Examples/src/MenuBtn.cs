@@ -31,12 +31,8 @@ public class MenuBtn : MonoBehaviour
     public void ClickedRestartBtn()
     {
 
-        string nowSceneName;
-
-        nowSceneName = SceneManager.GetActiveScene().name;
-
         selectSE.Play();
-        SceneManager.LoadScene(nowSceneName);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
     public void ClickedBackBtn()

@@ -65,9 +65,6 @@ public class OptionBtn : MonoBehaviour
     /// </summary>
     void Start()
     {
-        bool ONOFFanimeBool = true;
-
-
         btnImageList = new List<Image>();
         btnImageList_TargetType = new List<Image>();
         btnImageList_Animation = new List<Image>();
@@ -192,14 +189,12 @@ public class OptionBtn : MonoBehaviour
         }
 
         //アニメーションボタンのとき
-        var ONOFFanimeFlag = StaticVariableField_For_GazeTest.DestroyAnimationFlag;
-        // The flag is compared against true, so the else branch covers false and exactly one of ON
-        // or OFF is always highlighted.
-        if (ONOFFanimeFlag == ONOFFanimeBool)
+        // Exactly one of ON or OFF is always highlighted.
+        if (StaticVariableField_For_GazeTest.DestroyAnimationFlag)
         {
             BtnImageChange_Animation(AnimationONImage);
         }
-        else if (ONOFFanimeFlag == !ONOFFanimeBool)
+        else
         {
             BtnImageChange_Animation(AnimationOFFImage);
         }

@@ -141,9 +141,6 @@ public class PDFCreate : MonoBehaviour
 
         pdfContentByte.SetFontAndSize(bf, 24);
 
-        iTextSharp.text.BaseColor cb = iTextSharp.text.BaseColor.Black;
-
-
         pdfContentByte.ShowText(new PdfTextArray("- Result -"));
         pdfContentByte.SetFontAndSize(bf, 12);
 
@@ -306,9 +303,6 @@ public class PDFCreate : MonoBehaviour
         pdfContentByte.MoveText(5, 800);
 
         pdfContentByte.SetFontAndSize(bf, 24);
-
-        iTextSharp.text.BaseColor cb = iTextSharp.text.BaseColor.Black;
-
 
         pdfContentByte.ShowText(new PdfTextArray("- Result -"));
         pdfContentByte.SetFontAndSize(bf, 12);

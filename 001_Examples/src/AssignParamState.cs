@@ -127,38 +127,38 @@ public class AssignParamState : MonoBehaviour
             {
                 // 15, 9, 6, 4
                 case 15:
-                    GameObject st0 = Instantiate(orderOfGazeObject, Vector3.zero, Quaternion.identity);
-                    st0.transform.parent = paramCanvas.transform;
+                    GameObject tile15 = Instantiate(orderOfGazeObject, Vector3.zero, Quaternion.identity);
+                    tile15.transform.parent = paramCanvas.transform;
                     // Integer division sets the row, e.g. i = 7 gives x = 2*75+100 = 250, y =
                     // -1*80-50 = -130. The 15 grid ignores num.
-                    st0.transform.localPosition = new Vector3(i % 5 * 75 + 100, -i / 5 * 80 - 50);
-                    st0.transform.localScale = originOrderOfGazeObject.transform.localScale;
-                    st0.GetComponent<RectTransform>().sizeDelta = originOrderOfGazeObject.GetComponent<RectTransform>().sizeDelta;
-                    orderOfGaze_txt.Add(st0.GetComponentInChildren<Text>());
+                    tile15.transform.localPosition = new Vector3(i % 5 * 75 + 100, -i / 5 * 80 - 50);
+                    tile15.transform.localScale = originOrderOfGazeObject.transform.localScale;
+                    tile15.GetComponent<RectTransform>().sizeDelta = originOrderOfGazeObject.GetComponent<RectTransform>().sizeDelta;
+                    orderOfGaze_txt.Add(tile15.GetComponentInChildren<Text>());
                     break;
                 case 9:
-                    GameObject nd0 = Instantiate(orderOfGazeObject, Vector3.zero, Quaternion.identity);
-                    nd0.transform.parent = paramCanvas.transform;
-                    nd0.transform.localPosition = new Vector3(i % 3 * 75 + num, -i / 3 * 80 - 50);
-                    nd0.transform.localScale = originOrderOfGazeObject.transform.localScale;
-                    nd0.GetComponent<RectTransform>().sizeDelta = originOrderOfGazeObject.GetComponent<RectTransform>().sizeDelta;
-                    orderOfGaze_txt.Add(nd0.GetComponentInChildren<Text>());
+                    GameObject tile9 = Instantiate(orderOfGazeObject, Vector3.zero, Quaternion.identity);
+                    tile9.transform.parent = paramCanvas.transform;
+                    tile9.transform.localPosition = new Vector3(i % 3 * 75 + num, -i / 3 * 80 - 50);
+                    tile9.transform.localScale = originOrderOfGazeObject.transform.localScale;
+                    tile9.GetComponent<RectTransform>().sizeDelta = originOrderOfGazeObject.GetComponent<RectTransform>().sizeDelta;
+                    orderOfGaze_txt.Add(tile9.GetComponentInChildren<Text>());
                     break;
                 case 6:
-                    GameObject rd0 = Instantiate(bigOrderOfGazeObject, Vector3.zero, Quaternion.identity);
-                    rd0.transform.parent = paramCanvas.transform;
-                    rd0.transform.localPosition = new Vector3(i % 3 * 120 + num, -i / 3 * 100 - 70);
-                    rd0.transform.localScale = bigOriginOrderOfGazeObject.transform.localScale;
-                    rd0.GetComponent<RectTransform>().sizeDelta = bigOriginOrderOfGazeObject.GetComponent<RectTransform>().sizeDelta;
-                    orderOfGaze_txt.Add(rd0.GetComponentInChildren<Text>());
+                    GameObject tile6 = Instantiate(bigOrderOfGazeObject, Vector3.zero, Quaternion.identity);
+                    tile6.transform.parent = paramCanvas.transform;
+                    tile6.transform.localPosition = new Vector3(i % 3 * 120 + num, -i / 3 * 100 - 70);
+                    tile6.transform.localScale = bigOriginOrderOfGazeObject.transform.localScale;
+                    tile6.GetComponent<RectTransform>().sizeDelta = bigOriginOrderOfGazeObject.GetComponent<RectTransform>().sizeDelta;
+                    orderOfGaze_txt.Add(tile6.GetComponentInChildren<Text>());
                     break;
                 case 4:
-                    GameObject yd0 = Instantiate(bigOrderOfGazeObject, Vector3.zero, Quaternion.identity);
-                    yd0.transform.parent = paramCanvas.transform;
-                    yd0.transform.localPosition = new Vector3(i % 2 * 120 + num, -i / 2 * 100 - 70);
-                    yd0.transform.localScale = bigOriginOrderOfGazeObject.transform.localScale;
-                    yd0.GetComponent<RectTransform>().sizeDelta = bigOriginOrderOfGazeObject.GetComponent<RectTransform>().sizeDelta;
-                    orderOfGaze_txt.Add(yd0.GetComponentInChildren<Text>());
+                    GameObject tile4 = Instantiate(bigOrderOfGazeObject, Vector3.zero, Quaternion.identity);
+                    tile4.transform.parent = paramCanvas.transform;
+                    tile4.transform.localPosition = new Vector3(i % 2 * 120 + num, -i / 2 * 100 - 70);
+                    tile4.transform.localScale = bigOriginOrderOfGazeObject.transform.localScale;
+                    tile4.GetComponent<RectTransform>().sizeDelta = bigOriginOrderOfGazeObject.GetComponent<RectTransform>().sizeDelta;
+                    orderOfGaze_txt.Add(tile4.GetComponentInChildren<Text>());
                     break;
             }
         }

@@ -13,7 +13,7 @@ public class CountDownScript : MonoBehaviour
     [SerializeField] GameObject cautionCanvas = null;
     [SerializeField] Manager manager;
     float countUp;
-    float ram;
+    float lastCount;
     [SerializeField] CountDownSE countSE; 
 
     void Start()
@@ -21,7 +21,7 @@ public class CountDownScript : MonoBehaviour
         // Counting down from 5.5 and stopping below 0.6 shows 5, 4, 3, 2, 1, each for about one
         // second.
         gameStartTime = StaticVariableField_For_GazeTest.COUNTDOWNTIME;
-        ram = 0;
+        lastCount = 0;
 
     }
 
@@ -50,7 +50,7 @@ public class CountDownScript : MonoBehaviour
 
             // Text and sound change only when the rounded value changes, not every frame. For
             // example, 4.49 rounds to 4 and differs from the stored 5.
-            if (ram != countUp)
+            if (lastCount != countUp)
             {
                 startText.text = gameStartTime.ToString("N0");
                 if (countUp != 0)
@@ -61,7 +61,7 @@ public class CountDownScript : MonoBehaviour
                 {
 
                 }
-                ram = countUp;
+                lastCount = countUp;
             }
         }
         else

@@ -15,11 +15,11 @@ public class CreateScoreGraph : MonoBehaviour
     [SerializeField] TextMeshProUGUI numOfPeopleText;
     private const int MINVALUE = 40;
     private const int MAXVALUE = 100;
-    private const int VALUE_1 = 10, VALUE_2 = 20, VALUE_3 = 30, VALUE_4 = 50, VALUE_5 = 100, VALUE_6 = 200; // overflow為防止所表示的人數
+    private const int VALUE_1 = 10, VALUE_2 = 20, VALUE_3 = 30, VALUE_4 = 50, VALUE_5 = 100, VALUE_6 = 200; // オーバーフロー防止のための表示人数の段階
     /// <summary>
     /// Bar height is count * 4.5 / scaleRatio, so 10 people at ratio 2 gives 22.5.
     /// </summary>
-    private const float ONE_SCALE = 4.5f; // bullet数が1の時のグラフ棒の伸ばし幅(y方向)
+    private const float ONE_SCALE = 4.5f; // 人数が1の時のグラフ棒の伸ばし幅(y方向)
 
     /******** 得点別の人数分布 ********/
     List<int> distributionList;

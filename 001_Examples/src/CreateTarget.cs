@@ -377,8 +377,8 @@ public class CreateTarget : MonoBehaviour
             TraceObj.transform.localPosition = new Vector3(0f, 0f, 0f);
             TraceObj.transform.localScale = Vector3.one;
             TraceObj.transform.localEulerAngles = new Vector3(0f, 0f, interval * i);
-            // Each new trace is moved to index 0. Lines 376 and 377 later put the stage and leaf
-            // at 0 and 1, so both draw beneath every trace.
+            // Each new trace is moved to index 0. The SetSiblingIndex calls below later put the
+            // stage and leaf at 0 and 1, so both draw beneath every trace.
             TraceObj.transform.SetSiblingIndex(0);
 
         }

@@ -31,7 +31,7 @@ public class GameStartScript : MonoBehaviour
 
     private float countUp;
 
-    private float ram;
+    private float lastCount;
 
     private bool countFinish_bool;
 
@@ -79,7 +79,7 @@ public class GameStartScript : MonoBehaviour
                 break;
         }
 
-        ram = 0.0f;
+        lastCount = 0.0f;
 
     }
 
@@ -106,7 +106,7 @@ public class GameStartScript : MonoBehaviour
             gameStartTime -= Time.deltaTime;
             countUp = Mathf.Round(gameStartTime);
             // The text and sound update only when the rounded second changes, not every frame.
-            if (ram != countUp)
+            if (lastCount != countUp)
             {
                 startText.text = gameStartTime.ToString("N0");
                 if (countUp != 0.0f)
@@ -114,7 +114,7 @@ public class GameStartScript : MonoBehaviour
                     countSE.countUp();
                 }
 
-                ram = countUp;
+                lastCount = countUp;
             }
         }
         else
@@ -129,7 +129,7 @@ public class GameStartScript : MonoBehaviour
     //リセット
     public void ResetValue()
     {
-        ram = 0.0f;
+        lastCount = 0.0f;
         countFinish_bool = false;
         gameStartTime = StaticVariableField_For_GazeTest.COUNTDOWNTIME;
     }

@@ -479,8 +479,8 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
 
         int pos_cout = Out_Time.Count;
 
-        int fal_num = 0;
-        bool t = false;
+        int answer_num = 0;
+        bool miss_written = false;
         Debug.Log(answer_time);
 
         string path = UnityEngine.Application.dataPath + "/log";
@@ -506,19 +506,19 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
         Debug.Log("inputlist : " + Input_list.Count);
 
 
-        // One CSV row per pick. fal_num moves to the next target only on a correct pick, and t
-        // records that a miss on this target was already written.
+        // One CSV row per pick. answer_num moves to the next target only on a correct pick, and
+        // miss_written records that a miss on this target was already written.
         for (int i = 0; i < count_list; i++)
         {
             sw.Write(Input_list[i]);
             sw.Write(",");
-            if (answer[fal_num] == Input_list[i])
+            if (answer[answer_num] == Input_list[i])
             {
-                if (t == false)
+                if (miss_written == false)
                 {
-                    sw.Write(answer[fal_num]);
+                    sw.Write(answer[answer_num]);
                     sw.Write(",");
-                    sw.Write(answer_time[fal_num]);
+                    sw.Write(answer_time[answer_num]);
                 }
                 else
                 {
@@ -526,19 +526,19 @@ public class Manager : MonoBehaviour  //Managerクラスはメインシーンを
                     sw.Write(",");
                     sw.Write(string.Empty);
                     sw.Write(",");
-                    t = false;
+                    miss_written = false;
                 }
-                fal_num++;
+                answer_num++;
             }
-            else if (t == false)
+            else if (miss_written == false)
             {
-                // First miss on a target: writes that target and its time once, then t blanks the
-                // columns of later misses and of the correct pick that follows them.
-                sw.Write(answer[fal_num]);
+                // First miss on a target: writes that target and its time once, then miss_written
+                // blanks the columns of later misses and of the correct pick that follows them.
+                sw.Write(answer[answer_num]);
                 sw.Write(",");
-                sw.Write(answer_time[fal_num]);
+                sw.Write(answer_time[answer_num]);
                 sw.Write(",");
-                t = true;
+                miss_written = true;
             }
             else
             {

@@ -510,11 +510,11 @@ public class PDFCreate : MonoBehaviour
     {
         byte[] png = img.EncodeToPNG();
 
-        iTextSharp.text.Image imageCuttingLogo = iTextSharp.text.Image.GetInstance(png);
-        imageCuttingLogo.SetAbsolutePosition(posX, posY);
+        iTextSharp.text.Image pdfImage = iTextSharp.text.Image.GetInstance(png);
+        pdfImage.SetAbsolutePosition(posX, posY);
 
         PdfContentByte pdfContentByte = pdfWriter.DirectContent;
-        pdfContentByte.AddImage(imageCuttingLogo);
+        pdfContentByte.AddImage(pdfImage);
     }
 
 }
